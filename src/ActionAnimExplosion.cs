@@ -49,7 +49,7 @@ public class ActionAnimExplosion : ActionCardBase
     /// </summary>
     private void LoadTextures()
     {
-        if (PrefMgr.m_Screen == PrefMgr.Screen.Big)
+        if (PrefMgr.m_Screen == PrefMgr.Screen.Large)
         {
             m_DragonZoom = 1f;
         }

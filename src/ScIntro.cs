@@ -30,7 +30,7 @@ public class ScIntro : ScBase
 		// frame.
 		if(PrefMgr.GameCanRunNow() == false)
 		{
-			ScBase.LoadLevel("ScGameExpired");
+			LoadLevel("ScGameExpired");
 		}
 		PlPlayerMgr.Start();
 		
@@ -44,7 +44,7 @@ public class ScIntro : ScBase
 		{
 			MthChapterBk.Start();
 			MthChapterMgr.StartChapter(0);
-			ScBase.LoadLevel("MathPlay");
+			LoadLevel("MathPlay");
 		}
 	}
 
@@ -129,19 +129,19 @@ public class ScIntro : ScBase
 		if (m_ActionFirstPage.m_ButProfile!=null && MouseFinger.TestButtonDown(m_ActionFirstPage.m_ButProfile.guiTexture))
 		{
 			GOMusicMgr.PlayClip2D("Sons/click_sound");
-			ScBase.LoadLevel("ScProfileSelect");
+			LoadLevel("ScProfileSelect");
 		}
 
 		if (m_ActionFirstPage.m_ButHallOfFame!=null && MouseFinger.TestButtonDown(m_ActionFirstPage.m_ButHallOfFame.guiTexture))
 		{
 			GOMusicMgr.PlayClip2D("Sons/click_sound");
-			ScBase.LoadLevel("ScHallOfFame");
+			LoadLevel("ScHallOfFame");
 		}
 
 		if (m_ActionFirstPage.m_ButOption!=null && MouseFinger.TestButtonDown(m_ActionFirstPage.m_ButOption.guiTexture))
 		{
 			GOMusicMgr.PlayClip2D("Sons/click_sound");
-			ScBase.LoadLevel("ScOption");
+			LoadLevel("ScOption");
 		}
 	}
 
@@ -152,7 +152,7 @@ public class ScIntro : ScBase
 	/// </summary>
 	void OpenAgeGatePopUp(string _ScToLoad)
 	{
-		m_AgeGatePopUp.Open(() => ScBase.LoadLevel(_ScToLoad));
+		m_AgeGatePopUp.Open(() => LoadLevel(_ScToLoad));
 	}
 
 
@@ -207,7 +207,7 @@ public class ScIntro : ScBase
 
 		this.m_ActionFirstPage.EndAction();
 		GOMusicMgr.PlayClip2D("Sons/click_sound");
-		ScBase.LoadLevel("ScProfile2");
+		LoadLevel("ScProfile2");
 	}
 
 

@@ -360,7 +360,7 @@ public class ScMenuChap : ScBase
 		// Verif
 		if(which>=MthChapterBk.GetNbChapter())
 		{
-			ScBase.LoadLevel("ScMenuChap");
+			LoadLevel("ScMenuChap");
 			return;
 		}
 
@@ -369,7 +369,7 @@ public class ScMenuChap : ScBase
 		MthChapterMgr.StartChapter(GetCurrentIsleCurrentLevelDesign());
 		MthLevelBk.m_Inst.StartChapter(MthChapterMgr.m_ChapterCurrent.m_Pto);
 		// Each chapter has its own level menu scene, numbered from 1.
-		ScBase.LoadLevel("ScMenuLevel"+(GetCurrentIsleCurrentLevelDesign()+1));         
+		LoadLevel("ScMenuLevel"+(GetCurrentIsleCurrentLevelDesign()+1));         
 	}
 
 

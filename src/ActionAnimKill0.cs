@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// The animation of a 0 being killed, at a position and zoom.
+/// </summary>
+public class ActionAnimKill0 : ActionBase
+{
+	private Vector2 m_Pos;
+
+	private Vector2 m_Zoom;
+
+	public ActionAnimKill0(Vector2 _Pos, Vector2 _Zoom)
+	{
+		m_Pos = _Pos;
+		m_Zoom = _Zoom;
+	}
+}

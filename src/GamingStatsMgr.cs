@@ -1,0 +1,72 @@
+/// <summary>
+/// Game events written as one log line each while PrefMgr.GameTrackingEnabled(); nothing is sent
+/// anywhere.
+/// </summary>
+public class GamingStatsMgr
+{
+	static GamingStatsMgr m_Instance;
+
+	Logger m_Logger = LogManager.getLogger(typeof(GamingStatsMgr), Level.Info);
+
+	public static GamingStatsMgr GetInstance()
+	{
+		if (m_Instance == null) m_Instance = new GamingStatsMgr();
+		return m_Instance;
+	}
+
+	public void NotifyLevelStart(MthLevelInst _Level)
+	{
+		Write("LevelStart chapter " + MthChapterMgr.m_ChapterCurrentID);
+	}
+
+	public void NotifyLevelQuit()
+	{
+		Write("LevelQuit " + Where());
+	}
+
+	public void NotifyLevelUndo()
+	{
+		Write("LevelUndo " + Where());
+	}
+
+	public void NotifyLevelEnd(MthLevelResult _Result)
+	{
+		Write("LevelEnd " + Where() + " stars " + _Result.m_NbStar);
+	}
+
+	public void NotifyLevelReset(MthLevelResult _Result)
+	{
+		Write("LevelReset " + Where());
+	}
+
+	public void NotifySlideShow()
+	{
+		Write("SlideShow");
+	}
+
+	public void NotifyGamePlay()
+	{
+		Write("GamePlay");
+	}
+
+	public void NotifyGameQuit()
+	{
+		Write("GameQuit");
+	}
+
+	public void NotifyState(string _State)
+	{
+		Write("State " + _State);
+	}
+
+	/// <summary> Chapter and level index (0-based) of the level being played. </summary>
+	static string Where()
+	{
+		return "chapter " + MthChapterMgr.m_ChapterCurrentID + " level " + MainScript.m_Instance.m_CurrentLevelIdx;
+	}
+
+	void Write(string _Line)
+	{
+		if (PrefMgr.GameTrackingEnabled()) m_Logger.Info("{0}", _Line);
+	}
+}

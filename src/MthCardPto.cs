@@ -1,0 +1,10 @@
+/// <summary>
+/// What a card shows.
+/// </summary>
+public class MthCardPto
+{
+	public enum CardType
+	{
+		Pokemon,
+	}
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Pictures used by the multiply and divide rules.
+/// </summary>
+public class MthMultDivResources
+{
+	public MthMultDivResources()
+	{
+	}
+}

@@ -1,0 +1,366 @@
+// Stand-in for the engine's (UnityEngine) object model: Object, GameObject and its components
+// (Transform, GUITexture, GUIText, ParticleEmitter, AudioSource, MonoBehaviour), coroutine types.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	/// <summary>
+	/// Base of everything the engine owns.
+	/// </summary>
+	public class Object
+	{
+		public string name { get; set; }
+
+		public Object()
+		{
+			name = "";
+		}
+
+		/// <summary>
+		/// Copies a game object (its engine components) at a position.
+		/// </summary>
+		public static Object Instantiate(Object _Original, Vector3 _Position, Quaternion _Rotation)
+		{
+			Object copy = Instantiate(_Original);
+			GameObject go = copy as GameObject;
+			if (go != null)
+			{
+				go.transform.localPosition = _Position;
+			}
+			return copy;
+		}
+
+		public static Object Instantiate(Object _Original)
+		{
+			GameObject src = _Original as GameObject;
+			if (src == null)
+			{
+				return (Object)_Original.MemberwiseClone();
+			}
+			GameObject go = new GameObject(src.name + "(Clone)");
+			foreach (Component c in src.m_Components)
+			{
+				if (c is Transform)
+				{
+					go.transform.CopyFrom((Transform)c);
+				}
+				else if (!(c is MonoBehaviour))
+				{
+					Component copy = (Component)c.MemberwiseClone();
+					copy.m_GameObject = go;
+					go.m_Components.Add(copy);
+				}
+			}
+			return go;
+		}
+
+		/// <summary>
+		/// Removes a game object (OnDestroy runs) or a component from its object.
+		/// </summary>
+		public static void Destroy(Object _Obj)
+		{
+			GameObject go = _Obj as GameObject;
+			Component c = _Obj as Component;
+			if (go != null)
+			{
+				Engine.DestroyObject(go);
+			}
+			else if (c != null && c.m_GameObject != null)
+			{
+				Engine.CallMessage(c, "OnDestroy");
+				c.m_GameObject.m_Components.Remove(c);
+			}
+		}
+
+		/// <summary>
+		/// The object survives scene loads.
+		/// </summary>
+		public static void DontDestroyOnLoad(Object _Obj)
+		{
+			GameObject go = _Obj as GameObject;
+			if (go == null && _Obj is Component)
+			{
+				go = ((Component)_Obj).gameObject;
+			}
+			if (go != null)
+			{
+				go.m_KeepOnLoad = true;
+			}
+		}
+
+		public override string ToString() { return name; }
+	}
+
+	/// <summary>
+	/// An object of the scene holding components (old API with component accessors).
+	/// </summary>
+	public sealed class GameObject : Object
+	{
+		internal List<Component> m_Components = new List<Component>();
+		internal bool m_KeepOnLoad;
+		internal bool m_Alive = true;
+		private bool m_Active = true;
+
+		public GameObject() : this("New Game Object") { }
+
+		public GameObject(string _Name)
+		{
+			name = _Name;
+			Transform t = new Transform();
+			t.m_GameObject = this;
+			m_Components.Add(t);
+			Engine.Register(this);
+		}
+
+		public bool active { get { return m_Active; } set { m_Active = value; } }
+		public bool activeSelf { get { return m_Active; } }
+
+		public Transform transform { get { return GetComponent<Transform>(); } }
+		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
+		public GUIText guiText { get { return GetComponent<GUIText>(); } }
+		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
+
+		public T GetComponent<T>() where T : Component
+		{
+			foreach (Component c in m_Components)
+			{
+				if (c is T)
+				{
+					return (T)c;
+				}
+			}
+			return null;
+		}
+
+		public T AddComponent<T>() where T : Component
+		{
+			return (T)AddComponent(typeof(T));
+		}
+
+		/// <summary>
+		/// Adds the component whose class has this name (game scripts or engine components).
+		/// </summary>
+		public Component AddComponent(string _ClassName)
+		{
+			Type t = Engine.FindComponentType(_ClassName);
+			if (t == null)
+			{
+				Debug.LogError("AddComponent: no component class named " + _ClassName);
+				return null;
+			}
+			return AddComponent(t);
+		}
+
+		public Component AddComponent(Type _Type)
+		{
+			return Engine.AddComponent(this, _Type, null);
+		}
+
+		/// <summary>
+		/// The live object of that name, or a placeholder standing for the scene's object.
+		/// </summary>
+		public static GameObject Find(string _Name)
+		{
+			return Engine.Find(_Name);
+		}
+	}
+
+	/// <summary>
+	/// A part of a game object.
+	/// </summary>
+	public class Component : Object
+	{
+		internal GameObject m_GameObject;
+
+		public GameObject gameObject { get { return m_GameObject; } }
+		public Transform transform { get { return m_GameObject == null ? null : m_GameObject.transform; } }
+		public GUITexture guiTexture { get { return m_GameObject == null ? null : m_GameObject.guiTexture; } }
+
+		public T GetComponent<T>() where T : Component
+		{
+			return m_GameObject == null ? null : m_GameObject.GetComponent<T>();
+		}
+	}
+
+	/// <summary>
+	/// A component that can be switched off.
+	/// </summary>
+	public class Behaviour : Component
+	{
+		public bool enabled { get; set; }
+
+		public Behaviour()
+		{
+			enabled = true;
+		}
+	}
+
+	/// <summary>
+	/// Base of the scripts. Awake/Start/Update/FixedUpdate/OnGUI/OnDestroy/OnApplicationQuit are the
+	/// script's own methods, found by name.
+	/// </summary>
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool m_Started;
+
+		public Coroutine StartCoroutine(IEnumerator _Routine)
+		{
+			return Engine.StartCoroutine(this, _Routine);
+		}
+
+		public void StopAllCoroutines()
+		{
+			Engine.StopCoroutines(this);
+		}
+	}
+
+	/// <summary>
+	/// Position, scale and angles of an object.
+	/// </summary>
+	public class Transform : Component
+	{
+		public Vector3 localPosition { get; set; }
+		public Vector3 localScale { get; set; }
+		public Vector3 localEulerAngles { get; set; }
+
+		public Transform()
+		{
+			localScale = Vector3.one;
+		}
+
+		internal void CopyFrom(Transform _Other)
+		{
+			localPosition = _Other.localPosition;
+			localScale = _Other.localScale;
+			localEulerAngles = _Other.localEulerAngles;
+		}
+	}
+
+	/// <summary>
+	/// A screen-space element (old GUI layer).
+	/// </summary>
+	public class GUIElement : Behaviour
+	{
+		/// <summary>
+		/// Screen rect in pixels, origin bottom left (y up).
+		/// </summary>
+		public virtual Rect GetScreenRect() { return new Rect(); }
+
+		/// <summary>
+		/// Whether a screen point (y up) is inside.
+		/// </summary>
+		public bool HitTest(Vector3 _ScreenPos)
+		{
+			return GetScreenRect().Contains(_ScreenPos);
+		}
+	}
+
+	/// <summary>
+	/// A texture drawn in screen pixels at pixelInset (origin bottom left, y up).
+	/// </summary>
+	public sealed class GUITexture : GUIElement
+	{
+		public Color color { get; set; }
+		public Rect pixelInset { get; set; }
+		public Texture texture { get; set; }
+
+		public GUITexture()
+		{
+			color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+		}
+
+		public override Rect GetScreenRect() { return pixelInset; }
+	}
+
+	/// <summary>
+	/// A text on screen (old GUI layer).
+	/// </summary>
+	public sealed class GUIText : GUIElement
+	{
+		public string text { get; set; }
+	}
+
+	/// <summary>
+	/// Particle emitter (old API); nothing is simulated.
+	/// </summary>
+	public class ParticleEmitter : Component
+	{
+		public bool emit { get; set; }
+	}
+
+	/// <summary>
+	/// Plays clips; each play is recorded (clip name, volume) for the host.
+	/// </summary>
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip { get; set; }
+		public float volume { get; set; }
+		public bool loop { get; set; }
+		public bool isPlaying { get; private set; }
+
+		public AudioSource()
+		{
+			volume = 1;
+		}
+
+		public void Play()
+		{
+			if (clip != null)
+			{
+				isPlaying = loop;
+				Engine.Record("sound " + clip.name + " vol " + Engine.Num(volume) + (loop ? " loop" : ""));
+			}
+		}
+
+		public void Stop()
+		{
+			isPlaying = false;
+		}
+
+		public void PlayOneShot(AudioClip _Clip, float _VolumeScale)
+		{
+			if (_Clip != null)
+			{
+				Engine.Record("sound " + _Clip.name + " vol " + Engine.Num(volume * _VolumeScale));
+			}
+		}
+	}
+
+	/// <summary>
+	/// A running coroutine (returned by StartCoroutine).
+	/// </summary>
+	public sealed class Coroutine
+	{
+		internal MonoBehaviour m_Owner;
+		internal Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
+		internal float m_WakeTime;
+		internal Coroutine m_WaitFor;
+		internal bool m_Done;
+
+		internal Coroutine() { }
+	}
+
+	/// <summary>
+	/// Yielded from a coroutine: resumes after that many seconds of game time.
+	/// </summary>
+	public class WaitForSeconds
+	{
+		internal float m_Seconds;
+
+		public WaitForSeconds(float _Seconds)
+		{
+			m_Seconds = _Seconds;
+		}
+	}
+
+	/// <summary>
+	/// A scene load or unload; here always finished at once.
+	/// </summary>
+	public class AsyncOperation
+	{
+		public bool isDone { get { return true; } }
+		public float progress { get { return 1; } }
+	}
+}
