@@ -66,7 +66,8 @@ public static class FontMgr
 		if (!m_Skins.TryGetValue(key, out skin))
 		{
 			skin = new GUISkin();
-			skin.label.fontSize = FontSize(_Type, _Size);
+			skin.font = new Font(_Type + "" + _Size);
+			skin.font.fontSize = FontSize(_Type, _Size);
 			m_Skins[key] = skin;
 		}
 		return skin;

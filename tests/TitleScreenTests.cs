@@ -1,18 +1,35 @@
 // The title screen through the engine stand-in, started the way the host starts it.
 using System.Collections.Generic;
+using System.IO;
+using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class TitleScreenTests
 {
-	[Fact]
-	public void FirstRepaintOfIntroDrawsTheButtonLabels()
+	/// <summary>
+	/// Preferences and progress of the test run are kept in a new folder, read by nothing else.
+	/// </summary>
+	[ModuleInitializer]
+	internal static void UseNewDataFolder()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Path.GetRandomFileName());
+		Directory.CreateDirectory(dir);
+		Engine.SetDataPath(dir);
+	}
+
+	static void StartIntro()
 	{
 		Engine.Reset();
 		SceneTable.Install();
 		Engine.LoadScene("Intro");
 		Engine.Frame();
+	}
 
+	static List<string> Labels()
+	{
 		List<string> labels = new List<string>();
 		foreach (Engine.Drawn d in Engine.Drawings)
 		{
@@ -21,10 +38,47 @@ public class TitleScreenTests
 				labels.Add(d.Text);
 			}
 		}
+		return labels;
+	}
+
+	/// <summary> Button 0 held at a GUI position (y down) for the given seconds, then released. </summary>
+	static void Hold(float _X, float _Y, float _Seconds)
+	{
+		Engine.SetMouse(_X, UnityEngine.Screen.height - _Y, true);
+		Engine.Run(_Seconds);
+		Engine.SetMouse(_X, UnityEngine.Screen.height - _Y, false);
+		Engine.Frame();
+	}
+
+	[Fact]
+	public void FirstRepaintOfIntroDrawsTheButtonLabels()
+	{
+		StartIntro();
+
 		Assert.Equal("Intro", Engine.SceneName);
 		foreach (string key in new string[] { "Play", "Options", "ForParents", "12+" })
 		{
-			Assert.Contains(TextMgr.Get(key), labels);
+			Assert.Contains(TextMgr.Get(key), Labels());
 		}
+	}
+
+	[Fact]
+	public void ParentsPageOpensOnlyAfterTheAgeGateIsHeldThreeSeconds()
+	{
+		StartIntro();
+		Rect web = GameObject.Find("ButWeb").guiTexture.GetScreenRect();
+		// A tap on the label under the button (y up: just below the button's bottom edge).
+		Hold(web.x + web.width / 2, UnityEngine.Screen.height - web.y + 5, 0.02f);
+		Assert.Contains(TextMgr.Get("AgeGate.Content", 3.0f), Labels());
+
+		Hold(512, 384, 1f);
+		Engine.Run(1f);
+		Assert.Equal("Intro", Engine.SceneName);
+		Assert.DoesNotContain(TextMgr.Get("AgeGate.Content", 3.0f), Labels());
+
+		Hold(web.x + web.width / 2, UnityEngine.Screen.height - web.y + 5, 0.02f);
+		Hold(512, 384, 3.5f);
+		Engine.Run(1f);
+		Assert.Equal("ScAbout", Engine.SceneName);
 	}
 }

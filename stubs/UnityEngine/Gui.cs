@@ -31,10 +31,12 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// A font; only carried from skin to skin.
+	/// A font: a name and a size, which styles without their own size use.
 	/// </summary>
 	public class Font : Object
 	{
+		public int fontSize { get; set; }
+
 		public Font() { }
 
 		public Font(string _Name)
@@ -86,9 +88,15 @@ namespace UnityEngine
 			normal.textColor = _Other.normal.textColor;
 		}
 
+		internal GUISkin m_Skin;
+
+		/// <summary>
+		/// Own size, else the size of the style's font, else of its skin's font.
+		/// </summary>
 		private float Size()
 		{
-			return fontSize > 0 ? fontSize : DefaultFontSize;
+			Font f = font ?? (m_Skin != null ? m_Skin.font : null);
+			return fontSize > 0 ? fontSize : f != null && f.fontSize > 0 ? f.fontSize : DefaultFontSize;
 		}
 
 		/// <summary>
@@ -128,6 +136,7 @@ namespace UnityEngine
 		public GUISkin()
 		{
 			label = new GUIStyle();
+			label.m_Skin = this;
 		}
 	}
 
