@@ -7,17 +7,11 @@ using UnityEngine;
 /// </summary>
 public static class MouseFinger
 {
-	/// <summary> The mouse position in GUI space. </summary>
-	static Vector2 GuiMouse()
-	{
-		Vector3 m = Input.mousePosition;
-		return new Vector2(m.x, Screen.height - m.y);
-	}
-
+	/// <summary> Whether the mouse, in GUI space, is over the rect. </summary>
 	static bool IsOver(Rect _R)
 	{
-		Vector2 p = GuiMouse();
-		return p.x >= _R.x && p.x < _R.x + _R.width && p.y >= _R.y && p.y < _R.y + _R.height;
+		Vector3 m = Input.mousePosition;
+		return _R.Contains(new Vector3(m.x, Screen.height - m.y, 0));
 	}
 
 	public static bool TestButtonDown(Rect _R)

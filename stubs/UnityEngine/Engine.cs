@@ -57,7 +57,6 @@ namespace UnityEngine
 
 		public static string SceneName { get; private set; }
 		public static bool QuitRequested { get; internal set; }
-		public static int FrameCount { get { return s_Frame; } }
 
 		/// <summary>What the last Repaint drew.</summary>
 		public static List<Drawn> Drawings { get { return m_Drawn; } }
@@ -70,7 +69,7 @@ namespace UnityEngine
 		private static List<string> s_Events = new List<string>();
 		private static Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
 		private static Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
-		private static int s_Frame, s_Placeholders, s_SceneCount;
+		private static int s_Frame, s_Placeholders;
 		private static bool s_NextHeld;
 		private static Vector3 s_NextPos;
 		private static KeyCode s_NextKey;
@@ -184,10 +183,9 @@ namespace UnityEngine
 			s_NextTyped = "";
 			Time.s_Time = s_Frame * Step;
 
-			if (Phase("Start") && Phase("FixedUpdate") && Phase("Update") && RunCoroutines()
-				&& Phase("OnGUI", EventType.Layout) && Phase("OnGUI", EventType.Repaint))
-			{
-			}
+			// Each part runs only while no scene load has cut the frame short.
+			bool whole = Phase("Start") && Phase("FixedUpdate") && Phase("Update") && RunCoroutines()
+				&& Phase("OnGUI", EventType.Layout) && Phase("OnGUI", EventType.Repaint);
 			Event.s_Current.type = EventType.Layout;
 			s_Frame++;
 			LoadPending();
@@ -362,17 +360,6 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour _Owner)
-		{
-			foreach (Coroutine c in s_Coroutines)
-			{
-				if (c.m_Owner == _Owner)
-				{
-					c.m_Done = true;
-				}
-			}
-		}
-
 		/// <summary>
 		/// Calls the script's own method of that name (any access, declared in its class or a base).
 		/// </summary>
@@ -540,11 +527,9 @@ namespace UnityEngine
 					}
 				}
 				SceneName = name;
-				s_SceneCount++;
 				s_Placeholders = 0;
 				m_Drawn.Clear();
 				Record("scene " + name);
-				List<MonoBehaviour> kept = Scripts(false);
 				IList<SceneScript> scripts = SceneTable == null ? null : SceneTable(name);
 				if (scripts != null)
 				{
@@ -555,10 +540,6 @@ namespace UnityEngine
 							AddComponent(new GameObject(s.Type.Name), s.Type, s.Init);
 						}
 					}
-				}
-				foreach (MonoBehaviour b in kept)
-				{
-					CallMessage(b, "OnLevelWasLoaded", s_SceneCount);
 				}
 			}
 		}

@@ -70,7 +70,6 @@ namespace UnityEngine
 		public int fontSize { get; set; }
 		public Font font { get; set; }
 		public TextAnchor alignment { get; set; }
-		public bool wordWrap { get; set; }
 		public GUIStyleState normal { get; private set; }
 
 		public GUIStyle()
@@ -84,7 +83,6 @@ namespace UnityEngine
 			fontSize = _Other.fontSize;
 			font = _Other.font;
 			alignment = _Other.alignment;
-			wordWrap = _Other.wordWrap;
 			normal.textColor = _Other.normal.textColor;
 		}
 

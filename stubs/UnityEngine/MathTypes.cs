@@ -18,20 +18,13 @@ namespace UnityEngine
 			y = _Y;
 		}
 
-		public static Vector2 zero { get { return new Vector2(0, 0); } }
 		public static Vector2 one { get { return new Vector2(1, 1); } }
-		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-
-		public static float Distance(Vector2 _A, Vector2 _B) { return (_A - _B).magnitude; }
 
 		public static Vector2 operator +(Vector2 _A, Vector2 _B) { return new Vector2(_A.x + _B.x, _A.y + _B.y); }
 		public static Vector2 operator -(Vector2 _A, Vector2 _B) { return new Vector2(_A.x - _B.x, _A.y - _B.y); }
 		public static Vector2 operator *(Vector2 _A, float _F) { return new Vector2(_A.x * _F, _A.y * _F); }
-		public static Vector2 operator /(Vector2 _A, float _F) { return new Vector2(_A.x / _F, _A.y / _F); }
 		public static implicit operator Vector3(Vector2 _V) { return new Vector3(_V.x, _V.y, 0); }
 		public static implicit operator Vector2(Vector3 _V) { return new Vector2(_V.x, _V.y); }
-
-		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
 
 	/// <summary>
@@ -50,16 +43,11 @@ namespace UnityEngine
 			z = _Z;
 		}
 
-		public Vector3(float _X, float _Y) : this(_X, _Y, 0) { }
-
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 
 		public static Vector3 operator +(Vector3 _A, Vector3 _B) { return new Vector3(_A.x + _B.x, _A.y + _B.y, _A.z + _B.z); }
 		public static Vector3 operator -(Vector3 _A, Vector3 _B) { return new Vector3(_A.x - _B.x, _A.y - _B.y, _A.z - _B.z); }
-		public static Vector3 operator *(Vector3 _A, float _F) { return new Vector3(_A.x * _F, _A.y * _F, _A.z * _F); }
-
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	/// <summary>
@@ -83,20 +71,12 @@ namespace UnityEngine
 		public float y { get { return m_Y; } set { m_Y = value; } }
 		public float width { get { return m_Width; } set { m_Width = value; } }
 		public float height { get { return m_Height; } set { m_Height = value; } }
-		public float xMin { get { return m_X; } }
-		public float yMin { get { return m_Y; } }
-		public float xMax { get { return m_X + m_Width; } }
-		public float yMax { get { return m_Y + m_Height; } }
 		public Vector2 center { get { return new Vector2(m_X + m_Width / 2, m_Y + m_Height / 2); } }
 
-		public bool Contains(Vector2 _P)
+		public bool Contains(Vector3 _P)
 		{
-			return _P.x >= xMin && _P.x < xMax && _P.y >= yMin && _P.y < yMax;
+			return _P.x >= m_X && _P.x < m_X + m_Width && _P.y >= m_Y && _P.y < m_Y + m_Height;
 		}
-
-		public bool Contains(Vector3 _P) { return Contains((Vector2)_P); }
-
-		public override string ToString() { return "(x:" + m_X + ", y:" + m_Y + ", width:" + m_Width + ", height:" + m_Height + ")"; }
 	}
 
 	/// <summary>
@@ -123,7 +103,6 @@ namespace UnityEngine
 		public static Color black { get { return new Color(0, 0, 0, 1); } }
 		public static Color red { get { return new Color(1, 0, 0, 1); } }
 		public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1); } }
-		public static Color clear { get { return new Color(0, 0, 0, 0); } }
 	}
 
 	/// <summary>
@@ -146,7 +125,6 @@ namespace UnityEngine
 		public static float Sin(float _F) { return (float)Math.Sin(_F); }
 		public static float Cos(float _F) { return (float)Math.Cos(_F); }
 		public static float Exp(float _F) { return (float)Math.Exp(_F); }
-		public static float Sqrt(float _F) { return (float)Math.Sqrt(_F); }
 		public static float Abs(float _F) { return Math.Abs(_F); }
 		public static int Abs(int _I) { return Math.Abs(_I); }
 		public static float Floor(float _F) { return (float)Math.Floor(_F); }
@@ -154,10 +132,7 @@ namespace UnityEngine
 		public static int RoundToInt(float _F) { return (int)Math.Round(_F, MidpointRounding.ToEven); }
 		public static int Max(int _A, int _B) { return Math.Max(_A, _B); }
 		public static float Max(float _A, float _B) { return Math.Max(_A, _B); }
-		public static int Min(int _A, int _B) { return Math.Min(_A, _B); }
-		public static float Min(float _A, float _B) { return Math.Min(_A, _B); }
 		public static float Clamp(float _F, float _Min, float _Max) { return _F < _Min ? _Min : (_F > _Max ? _Max : _F); }
-		public static int Clamp(int _I, int _Min, int _Max) { return _I < _Min ? _Min : (_I > _Max ? _Max : _I); }
 		public static float Clamp01(float _F) { return Clamp(_F, 0, 1); }
 		public static float Lerp(float _A, float _B, float _T) { return _A + (_B - _A) * Clamp01(_T); }
 	}
@@ -173,6 +148,5 @@ namespace UnityEngine
 		public static float Range(float _Min, float _Max) { return _Min + (float)s_Rnd.NextDouble() * (_Max - _Min); }
 
 		/// <summary>Int in [min, max).</summary>
-		public static int Range(int _Min, int _Max) { return _Max <= _Min ? _Min : s_Rnd.Next(_Min, _Max); }
 	}
 }

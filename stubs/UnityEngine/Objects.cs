@@ -177,11 +177,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return m_GameObject; } }
 		public Transform transform { get { return m_GameObject == null ? null : m_GameObject.transform; } }
 		public GUITexture guiTexture { get { return m_GameObject == null ? null : m_GameObject.guiTexture; } }
-
-		public T GetComponent<T>() where T : Component
-		{
-			return m_GameObject == null ? null : m_GameObject.GetComponent<T>();
-		}
 	}
 
 	/// <summary>
@@ -208,11 +203,6 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator _Routine)
 		{
 			return Engine.StartCoroutine(this, _Routine);
-		}
-
-		public void StopAllCoroutines()
-		{
-			Engine.StopCoroutines(this);
 		}
 	}
 

@@ -41,11 +41,8 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get { return s_MousePos; } }
 		public static string inputString { get { return s_Typed; } }
-		public static int touchCount { get { return 0; } }
 
 		public static bool GetMouseButtonDown(int _Button) { return _Button == 0 && s_Down; }
-		public static bool GetMouseButton(int _Button) { return _Button == 0 && s_Held; }
-		public static bool GetMouseButtonUp(int _Button) { return _Button == 0 && s_Up; }
 		public static bool GetButtonDown(string _Name) { return _Name == "Fire1" && s_Down; }
 		public static bool GetButton(string _Name) { return _Name == "Fire1" && s_Held; }
 		public static bool GetButtonUp(string _Name) { return _Name == "Fire1" && s_Up; }
@@ -84,7 +81,6 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static bool isWebPlayer { get { return false; } }
 		public static SystemLanguage systemLanguage { get { return s_Language; } }
-		public static string loadedLevelName { get { return Engine.SceneName; } }
 
 		public static string persistentDataPath
 		{
@@ -187,14 +183,11 @@ namespace UnityEngine
 	public class Debug
 	{
 		public static void Log(object _Msg) { Console.Error.WriteLine(_Msg); }
-		public static void LogWarning(object _Msg) { Console.Error.WriteLine("Warning: " + _Msg); }
 
 		public static void LogError(object _Msg)
 		{
 			Console.Error.WriteLine("Error: " + _Msg);
 			Engine.Record("error " + _Msg);
 		}
-
-		public static void LogException(Exception _E) { LogError(_E); }
 	}
 }
