@@ -1,5 +1,6 @@
 /// <summary>
-/// Adds (true) or removes (false) one request to show the hand in RlRuleMgr.m_ShowHandCounter.
+/// Adds (true) or removes (false) one request to show the hand in RlRuleMgr.m_ShowHandCounter,
+/// when it starts; it ends in the same step.
 /// </summary>
 public class ActionCounter : ActionBase
 {
@@ -11,5 +12,11 @@ public class ActionCounter : ActionBase
 	{
 		m_Show = _Show;
 		m_Counter = _Counter;
+	}
+
+	public override void StartAction()
+	{
+		base.StartAction();
+		m_Counter.m_Count += m_Show ? 1 : -1;
 	}
 }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Shows a text moving from one position to another over a duration.
+/// Shows a text moving from one position to another over a duration. The position is the top
+/// left of the text in layout coordinates; the alpha goes from the start's to the target's.
 /// </summary>
 public class ActionShowText : ActionBase
 {
@@ -30,6 +31,8 @@ public class ActionShowText : ActionBase
 
 	private float m_Duration;
 
+	private float m_StartTime;
+
 	public ActionShowText(Vector2 _From, Vector2 _To, FontMgr.Type _FontType, int _FontSize, string _Text, float _Duration)
 	{
 		m_LPosTarget[0].m_Pos = _From;
@@ -38,5 +41,58 @@ public class ActionShowText : ActionBase
 		m_FontSize = _FontSize;
 		m_Text = _Text;
 		m_Duration = _Duration;
+	}
+
+	public override void StartAction()
+	{
+		base.StartAction();
+		m_StartTime = Time.time;
+	}
+
+	public override bool DoAction()
+	{
+		if (!m_IsStarted)
+		{
+			StartAction();
+		}
+		return Time.time < m_StartTime + m_Duration;
+	}
+
+	/// <summary>
+	/// Part of the duration gone, 0 at the start and 1 at the end.
+	/// </summary>
+	private float Progress()
+	{
+		return m_Duration > 0f ? Mathf.Clamp01((Time.time - m_StartTime) / m_Duration) : 1f;
+	}
+
+	/// <summary>
+	/// Where the text is now (top left, layout coordinates).
+	/// </summary>
+	private Vector2 GetPos()
+	{
+		float t = Progress();
+		return new Vector2(Mathf.Lerp(m_LPosTarget[0].m_Pos.x, m_LPosTarget[1].m_Pos.x, t), Mathf.Lerp(m_LPosTarget[0].m_Pos.y, m_LPosTarget[1].m_Pos.y, t));
+	}
+
+	public override bool OnGUI()
+	{
+		if (!m_IsStarted)
+		{
+			return true;
+		}
+		string text = m_UseTextMgr ? TextMgr.Get(m_Text) : m_Text;
+		GUISkin skin = m_FontType == FontMgr.Type.Title ? FontMgr.GetFontTitle(m_FontSize) : FontMgr.GetFontTuto(m_FontSize);
+		Vector2 size = skin.label.CalcSize(new GUIContent(text));
+		Vector2 zoom = GUIUtil.GetZoomScreen();
+		Vector2 pos = GetPos();
+
+		Color OldColor = GUI.color;
+		Color GuiColor = OldColor;
+		GuiColor.a = Mathf.Lerp(m_LPosTarget[0].m_Alpha, m_LPosTarget[1].m_Alpha, Progress());
+		GUI.color = GuiColor;
+		FontMgr.GUILabelCenteredInRect(GUIUtil.AdaptToScreenR(new Rect(pos.x, pos.y, size.x / zoom.x, size.y / zoom.y)), text, m_FontType, m_FontSize, false);
+		GUI.color = OldColor;
+		return Progress() < 1f;
 	}
 }

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Shows a texture at a position and zoom for a duration, coming from a starting position when
-/// one is set.
+/// one is set. The position is the texture's top left in layout coordinates; its size is the
+/// texture's times the zoom.
 /// </summary>
 public class ActionShowTexture : ActionBase
 {
@@ -18,6 +19,8 @@ public class ActionShowTexture : ActionBase
 
 	private Vector2 m_StartingPos;
 
+	private float m_StartTime;
+
 	public ActionShowTexture(Vector2 _Pos, Vector2 _Zoom, Texture _Tex, float _Duration)
 	{
 		m_Pos = _Pos;
@@ -30,5 +33,38 @@ public class ActionShowTexture : ActionBase
 	{
 		m_HasStartingPos = true;
 		m_StartingPos = _Pos;
+	}
+
+	public override void StartAction()
+	{
+		base.StartAction();
+		m_StartTime = Time.time;
+	}
+
+	public override bool DoAction()
+	{
+		if (!m_IsStarted)
+		{
+			StartAction();
+		}
+		return Time.time < m_StartTime + m_Duration;
+	}
+
+	public override bool OnGUI()
+	{
+		if (!m_IsStarted || m_Tex == null)
+		{
+			return true;
+		}
+		// Without a starting position the texture stays at m_Pos the whole time.
+		Vector2 Where = m_Pos;
+		if (m_HasStartingPos)
+		{
+			float t = m_Duration > 0f ? (Time.time - m_StartTime) / m_Duration : 1f;
+			Where.x = Mathf.Lerp(m_StartingPos.x, m_Pos.x, t);
+			Where.y = Mathf.Lerp(m_StartingPos.y, m_Pos.y, t);
+		}
+		GUI.DrawTexture(GUIUtil.AdaptToScreenR(new Rect(Where.x, Where.y, m_Tex.width * m_Zoom.x, m_Tex.height * m_Zoom.y)), m_Tex);
+		return true;
 	}
 }
