@@ -188,7 +188,11 @@ public static class Program
 			GUITexture t = go.guiTexture;
 			if (t != null && t.enabled)
 			{
-				Console.WriteLine("  object " + go.name + " " + R(Gui(t.GetScreenRect())) + " " + (t.texture == null ? "(no texture)" : t.texture.name));
+				Console.WriteLine("  object " + go.name + " " + R(Gui(t.GetScreenRect())) + " " + (t.texture == null ? "(no texture)" : t.texture.name) + Placed(go));
+			}
+			else if (Placed(go) != "")
+			{
+				Console.WriteLine("  object " + go.name + Placed(go));
 			}
 			GUIText g = go.guiText;
 			if (g != null && g.enabled && !string.IsNullOrEmpty(g.text))
@@ -206,6 +210,30 @@ public static class Program
 				Console.WriteLine("  " + events[i] + (count > 1 ? "  (x" + count + ")" : ""));
 			}
 		}
+	}
+
+	/// <summary>
+	/// The object's position (for a GUITexture: in screen fractions, to which its rect is added) and
+	/// angles, where not zero.
+	/// </summary>
+	private static string Placed(GameObject _GO)
+	{
+		Transform t = _GO.transform;
+		if (t == null)
+		{
+			return "";
+		}
+		string res = "";
+		Vector3 p = t.localPosition, a = t.localEulerAngles;
+		if (p.x != 0 || p.y != 0 || p.z != 0)
+		{
+			res += "  position " + N(p.x) + "," + N(p.y) + "," + N(p.z);
+		}
+		if (a.x != 0 || a.y != 0 || a.z != 0)
+		{
+			res += "  angles " + N(a.x) + "," + N(a.y) + "," + N(a.z);
+		}
+		return res;
 	}
 
 	private static float F(string _S)

@@ -31,7 +31,8 @@ public static class SceneTable
 	}
 
 	/// <summary>
-	/// The scripts of a scene; ScVictoryN sets ScWin1.m_NumChapter = N before Awake.
+	/// The scripts of a scene; ScVictoryN sets ScWin1.m_NumChapter = N before Awake and places its
+	/// dragon.
 	/// </summary>
 	public static IList<Engine.SceneScript> Get(string _Scene)
 	{
@@ -43,7 +44,12 @@ public static class SceneTable
 			if (_Scene.StartsWith("ScVictory"))
 			{
 				int chapter = int.Parse(_Scene.Substring("ScVictory".Length));
-				init = b => ((ScWin1)b).m_NumChapter = chapter;
+				init = b =>
+				{
+					((ScWin1)b).m_NumChapter = chapter;
+					// The dragon's object stands in the middle of the screen; its rect is centred on it.
+					GameObject.Find("Dragon").transform.localPosition = new Vector3(0.5f, 0.5f, 0f);
+				};
 			}
 			res.Add(new Engine.SceneScript(typeof(ScBase).Assembly.GetType(typeName), init));
 		}

@@ -69,6 +69,8 @@ public class FadeInOutTexture : MonoBehaviour
 
 	void OnGUI()
 	{
+		// Drawn over every screen's GUI.
+		GUI.depth = -1000;
 		if (m_Alpha <= 0f || m_Texture == null) return;
 		Color saved = GUI.color;
 		GUI.color = new Color(1f, 1f, 1f, m_Alpha);

@@ -420,7 +420,13 @@ namespace UnityEngine
 			{
 				m_Drawn.Clear();
 			}
-			foreach (MonoBehaviour b in Scripts(true))
+			List<MonoBehaviour> scripts = Scripts(true);
+			if (_Message == "OnGUI")
+			{
+				// Higher GUI.depth first, so lower depths are drawn on top; equal depths keep their order.
+				scripts = new List<MonoBehaviour>(System.Linq.Enumerable.OrderByDescending(scripts, s => s.m_GuiDepth));
+			}
+			foreach (MonoBehaviour b in scripts)
 			{
 				if (!b.m_GameObject.m_Alive || !b.m_GameObject.active || !b.enabled)
 				{
@@ -441,8 +447,13 @@ namespace UnityEngine
 				if (_Message == "OnGUI")
 				{
 					GUI.Begin();
+					GUI.depth = b.m_GuiDepth;
 				}
 				CallMessage(b, _Message);
+				if (_Message == "OnGUI")
+				{
+					b.m_GuiDepth = GUI.depth;
+				}
 				if (m_PendingScene != null)
 				{
 					return false;

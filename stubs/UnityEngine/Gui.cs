@@ -147,6 +147,10 @@ namespace UnityEngine
 		private static GUISkin s_Skin = s_Default;
 
 		public static Color color { get; set; }
+		/// <summary>
+		/// Draw order of the calling script's OnGUI: scripts with lower depths are drawn later, on top.
+		/// </summary>
+		public static int depth { get; set; }
 		public static GUISkin skin { get { return s_Skin; } set { s_Skin = value ?? s_Default; } }
 
 		static GUI()

@@ -199,6 +199,8 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool m_Started;
+		/// <summary> GUI.depth as the script's last OnGUI left it. </summary>
+		internal int m_GuiDepth;
 
 		public Coroutine StartCoroutine(IEnumerator _Routine)
 		{
