@@ -183,10 +183,11 @@ public class PlPlayerStatus
 
 	/**
 	 *  Will unlock the status if the level has been previously totally opened
+	 *  (null, a level GetLevelStatus does not find, is left as it is)
 	 */
 	void UnlockIfFullyOpen(Status status){
 		if(IsLevelDesignFullyOpen()){
-			if(status.IsLocked())status.Unlock();
+			if(status!=null && status.IsLocked())status.Unlock();
 		}
 	} 
 

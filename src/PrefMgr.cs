@@ -409,8 +409,8 @@ public class PrefMgr {
     }
 
     private static void SetPercentPref(string key, float percentValue) {
-        // Truncates, so repeated save and load cycles can only lower the volume, never raise it.
-        int intPercent = (int) (percentValue * 100f);
+        // Rounded, so a volume saved and loaded again stays the same.
+        int intPercent = (int) Math.Round(percentValue * 100f);
         PlayerPrefs.SetInt(key, intPercent);
     }
 
