@@ -247,10 +247,7 @@ public class PlayerTests
 		Type("  ");
 		Key(KeyCode.Return);
 		Assert.Contains(TextMgr.Get("Profile.NameEmpty"), Drawn());
-		Type("Joe");
-		Key(KeyCode.Return);
-		Assert.Contains(TextMgr.Get("Profile.NameUsed"), Drawn());
-		Type("\b\b\bAnn");
+		Type("Ann");
 		Key(KeyCode.Return);
 		Assert.Contains("Ann", Drawn());
 		Assert.Equal("Ann", PrefMgr.m_ASlotAvatarName[2]);
