@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Adds a card to the left or right side of the board at a position.
+/// Adds a card as a positive term of the left or right side, at a position (layout
+/// coordinates), in one step.
 /// </summary>
 public class ActionCardAddToBoard : ActionCardBase
 {
@@ -10,7 +11,7 @@ public class ActionCardAddToBoard : ActionCardBase
 	private bool m_IsLeft;
 
 	/// <summary>
-	/// The fourth argument (false in RlRuleKill0).
+	/// The fourth argument: the card goes first on its side (false in RlRuleKill0: last).
 	/// </summary>
 	private bool m_Flag;
 
@@ -20,5 +21,19 @@ public class ActionCardAddToBoard : ActionCardBase
 		m_Pos = _Pos;
 		m_IsLeft = _IsLeft;
 		m_Flag = _Flag;
+	}
+
+	public override bool DoAction()
+	{
+		if (!m_IsStarted)
+		{
+			StartAction();
+		}
+		MthCardLine Line = MthLevelInst.m_Instance.GetEqtLine();
+		MthCardGroupBase Side = m_IsLeft ? Line.m_LeftSide : Line.m_RightSide;
+		m_Card.m_WhereLocal.x = m_Pos.x;
+		m_Card.m_WhereLocal.y = m_Pos.y;
+		Side.Add(m_Card, true, m_Flag);
+		return false;
 	}
 }

@@ -1,10 +1,53 @@
+using UnityEngine;
+
 /// <summary>
-/// Removes a card from the tree and simplifies it.
+/// Shrinks a card to nothing over a short time, then removes it from the tree and simplifies
+/// what holds it (MthCardFunc.DoAllSimplification).
 /// </summary>
 public class ActionCardDestroy : ActionCardBase
 {
+	public const float DURATION = 0.15f;
+
+	private Vector2 m_StartZoom;
+
 	public ActionCardDestroy(MthCardBase _Card)
 	{
 		m_Card = _Card;
+	}
+
+	public override void StartAction()
+	{
+		base.StartAction();
+		if (m_Card != null)
+		{
+			m_StartZoom = m_Card.m_ZoomLocal;
+		}
+	}
+
+	public override bool DoAction()
+	{
+		if (!m_IsStarted)
+		{
+			StartAction();
+		}
+		if (m_Card == null)
+		{
+			return false;
+		}
+		float T = Progress(DURATION);
+		SetZoomKeepCentre(m_Card, m_StartZoom * (1f - T));
+		if (T < 1f)
+		{
+			return true;
+		}
+		MthCardGroupBase Parent = m_Card.m_Parent;
+		if (Parent != null)
+		{
+			Parent.RemoveChild(m_Card);
+			MthCardFunc.DoAllSimplification(Parent);
+		}
+		m_Card.m_ShowCard = false;
+		m_Card = null;
+		return false;
 	}
 }

@@ -1,5 +1,5 @@
 /// <summary>
-/// Shows or hides a card.
+/// Shows or hides a card (m_ShowCard), in one step.
 /// </summary>
 public class ActionCardShow : ActionCardBase
 {
@@ -9,5 +9,18 @@ public class ActionCardShow : ActionCardBase
 	{
 		m_Card = _Card;
 		m_Show = _Show;
+	}
+
+	public override bool DoAction()
+	{
+		if (!m_IsStarted)
+		{
+			StartAction();
+		}
+		if (m_Card != null)
+		{
+			m_Card.m_ShowCard = m_Show;
+		}
+		return false;
 	}
 }

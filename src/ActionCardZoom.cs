@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Zooms a card, and moves it when a position is given, over a duration.
+/// Takes a card's m_ZoomLocal to a zoom, and its m_WhereLocal (x, y) to a position when one is
+/// given, evenly over a duration.
 /// </summary>
 public class ActionCardZoom : ActionCardBase
 {
@@ -12,6 +13,10 @@ public class ActionCardZoom : ActionCardBase
 	private Vector2 m_Zoom;
 
 	private float m_Duration;
+
+	private Vector2 m_StartPos;
+
+	private Vector2 m_StartZoom;
 
 	public ActionCardZoom(MthCardBase _Card, Vector2 _Zoom, float _Duration)
 	{
@@ -25,5 +30,35 @@ public class ActionCardZoom : ActionCardBase
 	{
 		m_HasPos = true;
 		m_Pos = _Pos;
+	}
+
+	public override void StartAction()
+	{
+		base.StartAction();
+		if (m_Card != null)
+		{
+			m_StartPos = new Vector2(m_Card.m_WhereLocal.x, m_Card.m_WhereLocal.y);
+			m_StartZoom = m_Card.m_ZoomLocal;
+		}
+	}
+
+	public override bool DoAction()
+	{
+		if (!m_IsStarted)
+		{
+			StartAction();
+		}
+		if (m_Card == null)
+		{
+			return false;
+		}
+		float T = Progress(m_Duration);
+		m_Card.m_ZoomLocal = new Vector2(Mathf.Lerp(m_StartZoom.x, m_Zoom.x, T), Mathf.Lerp(m_StartZoom.y, m_Zoom.y, T));
+		if (m_HasPos)
+		{
+			m_Card.m_WhereLocal.x = Mathf.Lerp(m_StartPos.x, m_Pos.x, T);
+			m_Card.m_WhereLocal.y = Mathf.Lerp(m_StartPos.y, m_Pos.y, T);
+		}
+		return T < 1f;
 	}
 }

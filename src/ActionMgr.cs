@@ -22,6 +22,14 @@ public class ActionMgr
 		m_LAction.Add(_Action);
 	}
 
+	/// <summary>
+	/// True when no action runs.
+	/// </summary>
+	public bool IsEmpty()
+	{
+		return m_LAction.Count == 0;
+	}
+
 	public void FixedUpdate()
 	{
 		// A copy: a stepped action may hand over new ones, which run from the next step.

@@ -8,7 +8,8 @@ public static class MthChapterBk
 	public static List<MthChapterPto> m_LChapterPto = new List<MthChapterPto>();
 
 	/// <summary>
-	/// Reads the chapters of the selected level design: each has its background and 3 stars a level.
+	/// Reads the chapters of the selected level design: each has its background, its levels (with
+	/// the chapter's card type) and 3 stars a level.
 	/// </summary>
 	public static void Start()
 	{
@@ -20,6 +21,12 @@ public static class MthChapterBk
 			MthChapterPto pto = new MthChapterPto();
 			pto.m_BackgroundImage = (string)c["BackgroundImage"];
 			pto.m_NbStarMax = 3 * ((List<object>)c["Levels"]).Count;
+			object cardType;
+			MthCardPto.CardType type = c.TryGetValue("CardType", out cardType) ? (MthCardPto.CardType)System.Enum.Parse(typeof(MthCardPto.CardType), (string)cardType) : RlRuleMgr.GetPreferedCardType();
+			foreach (object level in (List<object>)c["Levels"])
+			{
+				pto.m_LLevelPto.Add(MthLevelPto.Read((Dictionary<string, object>)level, type));
+			}
 			m_LChapterPto.Add(pto);
 		}
 	}

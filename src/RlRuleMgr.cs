@@ -40,6 +40,15 @@ public class RlRuleMgr
 	{
 	}
 
+	/// <summary>
+	/// The level's entry: each frame's mouse event (not None) with the deepest card under the
+	/// pointer (at the press for a DragStart; null when none), from MthLevelInst.Update. The
+	/// dispatch to the rules is not written yet.
+	/// </summary>
+	public void HandleEvt(MouseUtil.Evt _Evt, MthCardBase _Card)
+	{
+	}
+
 	public void SetNonAutoMode(RlRuleBase _Rule)
 	{
 		m_NonAutoRule = _Rule;
