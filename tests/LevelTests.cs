@@ -123,7 +123,6 @@ public class LevelTests
 	{
 		foreach (string Key in new string[] { "Practice", "Play" })
 		{
-			PrefMgr.OpenPractice();
 			GameDataMgr.Instance.SetLevelDesignOrDefault(Key);
 			MthChapterBk.Start();
 			foreach (MthChapterPto Chapter in MthChapterBk.m_LChapterPto)
@@ -132,6 +131,8 @@ public class LevelTests
 				{
 					MthLevelInst Inst = new MthLevelInst();
 					Inst.Start(new MthLvlDebug(Pto));
+					MthCardLine Start = Inst.GetEqtLine();
+					Assert.True(HasPictures(Start.m_LeftSide) && HasPictures(Start.m_RightSide) && Inst.m_LDeck.TrueForAll(HasPictures), Pto.m_Id);
 					for (int n = 0; n < 30 && !Inst.IsWon() && KillOne(Inst.GetEqtLine()); n++)
 					{
 						Inst.Settle();
@@ -143,15 +144,21 @@ public class LevelTests
 			}
 		}
 		Assert.Equal(5, MthChapterBk.GetNbChapter());
-		StartChapter(0);
-		foreach (string Id in new string[] { "00", "11", "20", "30", "50" })
+		// The levels the screenshot tool loads.
+		foreach (string ChapterId in new string[] { "000", "011", "020", "030", "050", "100", "120", "140", "200" })
 		{
-			Assert.True(MthLevelBk.m_Inst.FindLevelIdx(Id) >= 0);
+			StartChapter(ChapterId[0] - '0');
+			Assert.True(MthLevelBk.m_Inst.FindLevelIdx(ChapterId.Substring(1)) >= 0, ChapterId);
 		}
 		foreach (string Value in MthCardCardBank.m_AValue)
 		{
 			Assert.NotNull(MthCardBk.GetCardTex(MthCardPto.CardType.Pokemon, Value));
 		}
+	}
+
+	static bool HasPictures(MthCardBase _Card)
+	{
+		return _Card is MthCardGroupBase ? ((MthCardGroupBase)_Card).m_LEqtGroupElt.TrueForAll(E => HasPictures(E.m_Value)) : _Card.m_Tex != null;
 	}
 
 	static bool KillOne(MthCardBase _Card)
@@ -264,5 +271,32 @@ public class LevelTests
 		Assert.Same(A, L.m_LeftSide.Get(0));
 		Assert.Equal(100, A.m_WhereLocal.x);
 		Assert.Equal("a = b*(c + a + 0)*3/2 + 1*0*c", L.ToString());
+	}
+
+	[Fact]
+	public void CardActionsWorkOverTheirTime()
+	{
+		MthLevelInst Inst = Play(0, "00");
+		MthCardBase Three = Inst.GetEqtLine().m_RightSide.Get(0);
+		Three.m_WhereLocal = new Rect(0, 100, 72, 72);
+		MthCardEltNum Two = new MthCardEltNum(2, MthCardPto.CardType.Pokemon);
+		Two.m_ShowCard = false;
+		ActionSerie Add = new ActionSerie();
+		Add.AddAction(new ActionCardAddToBoard(Two, new Vector2(600, 500), false, true));
+		Add.AddAction(new ActionCardShow(Two, true));
+		ActionMgr Mgr = MainScript.m_Instance.m_ActionMgr;
+		Mgr.AddAction(new ActionCardGoTo(Three, new Vector2(100, 100), 100f));
+		Mgr.AddAction(new ActionCardZoom(Three, new Vector2(3, 3), 1f));
+		Mgr.AddAction(Add);
+		Engine.Run(0.5f);
+		Assert.Equal(50, Three.m_WhereLocal.x, 0);
+		Assert.Equal(2, Three.m_ZoomLocal.x, 1);
+		Assert.Equal("2 + 3", Inst.GetEqtLine().m_RightSide.GetText());
+		Assert.Contains(Engine.Drawings, delegate(Engine.Drawn D) { return D.Texture == "Cards/Pokemon/2" && D.Rect.x == 600; });
+		Assert.Equal(MthLevelInst.State.Acting, Inst.m_State);
+		Engine.Run(0.6f);
+		Assert.Equal(100, Three.m_WhereLocal.x);
+		Assert.Equal(3, Three.m_ZoomLocal.x);
+		Assert.Equal(MthLevelInst.State.Waiting, Inst.m_State);
 	}
 }
