@@ -16,6 +16,7 @@ public class LevelTests
 	/// <summary> The play screen on a level of a chapter, as the level menu starts it. </summary>
 	static MthLevelInst Play(int _Chapter, string _Id)
 	{
+		TitleScreenTests.FirstStart();
 		Engine.Reset();
 		SceneTable.Install();
 		StartChapter(_Chapter);
@@ -62,6 +63,7 @@ public class LevelTests
 	[Fact]
 	public void LevelMenuOpensAnOpenLevelAndRefusesALockedOne()
 	{
+		TitleScreenTests.FirstStart();
 		Engine.Reset();
 		SceneTable.Install();
 		Engine.LoadScene("ScMenuChap");

@@ -10,6 +10,7 @@ public class MenuTests : IDisposable
 
 	static void Load(string _Scene, RuntimePlatform _Platform = RuntimePlatform.LinuxPlayer)
 	{
+		TitleScreenTests.FirstStart();
 		Engine.Reset();
 		Engine.SetPlatform(_Platform);
 		SceneTable.Install();

@@ -1,6 +1,7 @@
 // The title screen through the engine stand-in, started the way the host starts it.
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
@@ -10,14 +11,17 @@ using Xunit;
 public class TitleScreenTests
 {
 	/// <summary>
-	/// Preferences and progress of the test run are kept in a new folder, read by nothing else.
+	/// A first start: preferences and progress are kept in a new folder, read by nothing else, and
+	/// no player is loaded yet.
 	/// </summary>
 	[ModuleInitializer]
-	internal static void UseNewDataFolder()
+	internal static void FirstStart()
 	{
 		string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Path.GetRandomFileName());
 		Directory.CreateDirectory(dir);
 		Engine.SetDataPath(dir);
+		typeof(PreviewLabs.PlayerPrefs).GetField("m_Values", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		PlPlayerMgr.m_CurrentPlayer = null;
 	}
 
 	static void StartIntro()
