@@ -16,7 +16,8 @@ public class GamingStatsMgr
 
 	public void NotifyLevelStart(MthLevelInst _Level)
 	{
-		Write("LevelStart chapter " + MthChapterMgr.m_ChapterCurrentID);
+		// The level passed: MainScript.LoadGameLevel notifies before it sets m_CurrentLevelIdx.
+		Write("LevelStart chapter " + MthChapterMgr.m_ChapterCurrentID + " level " + _Level.m_Pto.m_Id);
 	}
 
 	public void NotifyLevelQuit()
@@ -31,12 +32,12 @@ public class GamingStatsMgr
 
 	public void NotifyLevelEnd(MthLevelResult _Result)
 	{
-		Write("LevelEnd " + Where() + " stars " + _Result.m_NbStar);
+		Write("LevelEnd " + Where() + " moves " + MainScript.m_Instance.m_LevelInst.m_NbMove + " stars " + _Result.m_NbStar);
 	}
 
 	public void NotifyLevelReset(MthLevelResult _Result)
 	{
-		Write("LevelReset " + Where());
+		Write("LevelReset " + Where() + " moves " + MainScript.m_Instance.m_LevelInst.m_NbMove);
 	}
 
 	public void NotifySlideShow()
@@ -59,10 +60,10 @@ public class GamingStatsMgr
 		Write("State " + _State);
 	}
 
-	/// <summary> Chapter and level index (0-based) of the level being played. </summary>
+	/// <summary> Chapter and level id of the level being played. </summary>
 	static string Where()
 	{
-		return "chapter " + MthChapterMgr.m_ChapterCurrentID + " level " + MainScript.m_Instance.m_CurrentLevelIdx;
+		return "chapter " + MthChapterMgr.m_ChapterCurrentID + " level " + MainScript.m_Instance.m_LevelInst.m_Pto.m_Id;
 	}
 
 	void Write(string _Line)

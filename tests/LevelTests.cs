@@ -23,6 +23,8 @@ public class LevelTests
 		ScInfoMgr.m_LevelToLoad = _Id;
 		Engine.LoadScene("MathPlay");
 		Engine.Run(0.1f);
+		// A tap closes the level's tutorial, shown at its start.
+		Click(512, 700);
 		return MainScript.m_Instance.m_LevelInst;
 	}
 
@@ -83,6 +85,7 @@ public class LevelTests
 		Assert.Equal("DragonsDemi/L1_01", Object("Level1").texture.name);
 		Tap("Level1");
 		Engine.Run(1.5f);
+		Click(512, 700);
 		Assert.Equal("MathPlay", Engine.SceneName);
 		Assert.Equal("00", ScInfoMgr.m_LevelToLoad);
 		Assert.Equal("x + 0 = 3", MthLevelInst.m_Instance.GetEqtLine().ToString());
