@@ -137,6 +137,7 @@ public class PlayTests
 		List<string> Screen = Drawn();
 		Assert.Contains("2", Screen);
 		Assert.Contains("DragonsDemi/L1_02", Screen);
+		Assert.Contains("Cards/Pokemon/a", Screen);
 		Assert.Contains("A 0 can stand on either side of the box.", Screen);
 	}
 
