@@ -50,7 +50,14 @@ public class MthCardBase
 
 		if (m_ShowCard && m_Tex != null)
 		{
+			// A card being dragged stays in place faded (its copy follows the pointer).
+			Color Old = GUI.color;
+			if (m_IsPhantom)
+			{
+				GUI.color = new Color(Old.r, Old.g, Old.b, 0.5f);
+			}
 			GUI.DrawTexture(GUIUtil.AdaptToScreenR(m_WhereGlobal), m_Tex);
+			GUI.color = Old;
 		}
 	}
 

@@ -47,15 +47,30 @@ public class MthCardLineList
 		{
 			return;
 		}
+		// A change not kept yet (a rule's placeholders in the line) is undone back to the last line
+		// kept.
+		if (!IsLastKept())
+		{
+			m_LevelInst.SetEqtLine(m_LLine[m_LLine.Count - 1].Clone());
+			return;
+		}
 		m_LLine.RemoveAt(m_LLine.Count - 1);
 		m_LevelInst.SetEqtLine(m_LLine[m_LLine.Count - 1].Clone());
 	}
 
 	/// <summary>
-	/// True while more than the start line is kept.
+	/// True while more than the start line is kept, or the line has a change not kept yet.
 	/// </summary>
 	public bool CanUndo()
 	{
-		return m_LLine.Count > 1;
+		return m_LLine.Count > 1 || !IsLastKept();
+	}
+
+	/// <summary>
+	/// True when the level's line is the last one kept.
+	/// </summary>
+	public bool IsLastKept()
+	{
+		return m_LLine.Count == 0 || m_LLine[m_LLine.Count - 1].ToString() == m_LevelInst.GetEqtLine().ToString();
 	}
 }

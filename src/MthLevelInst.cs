@@ -62,6 +62,8 @@ public class MthLevelInst
 			m_LDeck.Add(Card);
 		}
 		m_NbMove = 0;
+		// The rules start afresh on each level (no drag, no guided mode).
+		RlRuleMgr.m_Inst = new RlRuleMgr();
 		m_State = State.Waiting;
 		m_CardUnder = null;
 		MthCardLineList.m_ShowEqual = true;
@@ -121,6 +123,7 @@ public class MthLevelInst
 	{
 		MouseUtil.Evt Evt = MainScript.m_Instance.m_MouseUtil.m_CurrentEvt;
 		m_CardUnder = FindCardAt(Evt.m_Type == MouseUtil.Type.DragStart ? Evt.m_MouseStartPos : Evt.m_Pos);
+		RlRuleMgr.m_Inst.Update();
 		if (Evt.m_Type != MouseUtil.Type.None && !ActionBlockInput.IsBlockedInput())
 		{
 			RlRuleMgr.m_Inst.HandleEvt(Evt, m_CardUnder);
@@ -163,7 +166,7 @@ public class MthLevelInst
 	}
 
 	/// <summary>
-	/// Simplifies both sides and keeps the line for undo when it changed.
+	/// Simplifies both sides and, when the line changed, keeps it for undo.
 	/// </summary>
 	public void Settle()
 	{
@@ -176,11 +179,41 @@ public class MthLevelInst
 		MthCardFunc.DoAllSimplification(m_EqtLine.m_LeftSide);
 		MthCardFunc.DoAllSimplification(m_EqtLine.m_RightSide);
 		Layout();
+		if (!m_EqtLineList.IsLastKept())
+		{
+			// Rules leave new terms where old ones were and lifted terms may meet: the terms of a
+			// side where two meet are put back in a row on its half of the board.
+			PlaceInRowIfMeeting(m_EqtLine.m_LeftSide, m_Board.m_RectBoard1);
+			PlaceInRowIfMeeting(m_EqtLine.m_RightSide, m_Board.m_RectBoard2);
+		}
 		m_EqtLineList.Keep(m_EqtLine);
 	}
 
+	private static void PlaceInRowIfMeeting(MthCardGroupBase _Side, Rect _Board)
+	{
+		List<MthCardBase> LTerm = Terms(_Side);
+		for (int i = 0; i < LTerm.Count; i++)
+		{
+			for (int j = i + 1; j < LTerm.Count; j++)
+			{
+				Rect A = RootRect(LTerm[i]);
+				Rect B = RootRect(LTerm[j]);
+				if (A.x < B.x + B.width && B.x < A.x + A.width && A.y < B.y + B.height && B.y < A.y + A.height)
+				{
+					MthBoard.PlaceInRow(LTerm, _Board, MthBoard.TERM_SPACE);
+					return;
+				}
+			}
+		}
+	}
+
+	private static Rect RootRect(MthCardBase _Term)
+	{
+		return new Rect(_Term.m_WhereLocal.x, _Term.m_WhereLocal.y, _Term.m_WhereGlobal.width, _Term.m_WhereGlobal.height);
+	}
+
 	/// <summary>
-	/// Draws both sides, the equals sign and the deck.
+	/// Draws both sides, the equals sign, the deck and what the rules show over them.
 	/// </summary>
 	public void OnGUI()
 	{
@@ -199,6 +232,7 @@ public class MthLevelInst
 		{
 			Card.DrawCardOnly(new Vector2(0, 0), Vector2.one);
 		}
+		RlRuleMgr.m_Inst.OnGUI();
 	}
 
 	/// <summary>

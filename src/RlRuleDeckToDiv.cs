@@ -1,5 +1,6 @@
 /// <summary>
-/// The DIV profile of RlRuleDeckToMultOrDiv: the deck card goes under the terms.
+/// The DIV profile of RlRuleDeckToMultOrDiv: the deck card goes under the terms (below the bar of
+/// a product).
 /// </summary>
 public class RlRuleDeckToDiv : RlRuleDeckToMultOrDiv
 {
@@ -7,5 +8,6 @@ public class RlRuleDeckToDiv : RlRuleDeckToMultOrDiv
 	{
 		m_Name = "DeckToDiv";
 		m_IsPositiv = false;
+		m_KSide = 1;
 	}
 }

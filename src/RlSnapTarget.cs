@@ -53,7 +53,11 @@ public class RlSnapTarget
 		m_FinalTarget = _Rect;
 	}
 
+	/// <summary>
+	/// _Dst becomes a list of the same targets as _Src.
+	/// </summary>
 	public static void CopyList(ref List<RlSnapTarget> _Dst, List<RlSnapTarget> _Src)
 	{
+		_Dst = new List<RlSnapTarget>(_Src);
 	}
 }
