@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Shows that a deck card wants to go somewhere, until EndAction: each DoAction beats the card's
 /// zoom up and down around its zoom at the start (BEATS a second, BEAT_ZOOM wider at most);
-/// EndAction gives the card its zoom back. StartAction changes nothing, so an action that is
+/// EndAction, or a drag of the card, gives the card its zoom back. StartAction changes nothing, so an action that is
 /// never stepped needs no EndAction.
 /// </summary>
 public class ActionCardWantsToGo : ActionCardBase
@@ -45,6 +45,12 @@ public class ActionCardWantsToGo : ActionCardBase
 		if (!m_IsRunning)
 		{
 			return false;
+		}
+		// While the card is dragged (a phantom) it rests, so a copy made at the drop has its zoom.
+		if (m_Card.m_IsPhantom)
+		{
+			m_Card.m_ZoomLocal = m_StartZoom;
+			return true;
 		}
 		float beat = 0.5f - 0.5f * Mathf.Cos(2f * Mathf.PI * BEATS * (Time.time - m_StartTime));
 		m_Card.m_ZoomLocal = m_StartZoom * (1f + BEAT_ZOOM * beat);

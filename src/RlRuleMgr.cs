@@ -235,9 +235,9 @@ public class RlRuleMgr
 	}
 
 	/// <summary>
-	/// Over the line: the targets of the drag (the held one full, the others faded), the previews
-	/// on them, the dragged copy, a copy going back, and the hand while guided or asked for, with
-	/// the placements left.
+	/// Over the line: the targets of the drag or of the guided mode (the held one full, the others
+	/// faded), the previews on them, the dragged copy, a copy going back, and the hand while guided
+	/// or asked for, with the placements left.
 	/// </summary>
 	public void OnGUI()
 	{
@@ -256,7 +256,7 @@ public class RlRuleMgr
 			}
 			foreach (RlSnapTarget Target in SnapRule.m_LSnapTarget)
 			{
-				if (Target.m_IsActive && m_CardDrag != null && m_TexTarget != null)
+				if (Target.m_IsActive && (m_CardDrag != null || Rule == m_NonAutoRule) && m_TexTarget != null)
 				{
 					GUI.color = new Color(1, 1, 1, Target == SnapRule.m_RSTFound && SnappedRule == Rule ? 1f : 0.5f);
 					GUI.DrawTexture(GUIUtil.AdaptToScreenR(Target.m_Rect), m_TexTarget);

@@ -144,4 +144,51 @@ public class RuleTests
 		Undo();
 		Assert.Equal("1*(x + 0) = 1/1", Line());
 	}
+
+	/// <summary> Dragging the deck card of level 10 beside (multiply) or under (divide) the left
+	/// term; the right term then holds a placeholder until the card is dropped on it. </summary>
+	[Theory]
+	[InlineData(120, 360, "1*1*(x + 0) = Gauffre*1/1", "1*1*(x + 0) = 1*1/1")]
+	[InlineData(256, 430, "1*(x + 0)/1 = 1/Gauffre/1", "1*(x + 0)/1 = 1/1/1")]
+	public void DeckCardMultipliesOrDividesEveryTermOneDropAfterTheOther(float _X, float _Y, string _Guided, string _End)
+	{
+		MthLevelInst Inst = Play("10");
+		MthCardBase Deck = Inst.m_LDeck[0];
+		Drag(Deck.m_WhereGlobal.center, new Vector2(_X, _Y));
+		Assert.Equal(_Guided, Line());
+		Assert.Contains("Images/Fx/Hand", Engine.Drawings.ConvertAll(D => D.Texture));
+		// Guided: a tap does nothing, only the deck card moves.
+		Tap(In(Term(true, 0), 0));
+		Assert.Equal(_Guided, Line());
+		MthCardBase Gauffre = MthCardLine.ParseSide("x", MthCardPto.CardType.Pokemon);
+		foreach (MthCardGroupBase.EqtGroupElt E in ((MthCardGroupBase)Term(false, 0)).m_LEqtGroupElt)
+		{
+			if (E.m_Value.ToString() == "Gauffre") Gauffre = E.m_Value;
+		}
+		Drag(Deck.m_WhereGlobal.center, Gauffre.m_WhereGlobal.center);
+		Assert.Equal(_End, Line());
+		Assert.Contains("sound Sons/SndEff_D_DeckToMult vol 0.51", Engine.TakeEvents());
+		Assert.Equal(1, Inst.m_NbMove);
+		Assert.DoesNotContain("Images/Fx/Hand", Engine.Drawings.ConvertAll(D => D.Texture));
+		Assert.Equal(72, Deck.m_WhereGlobal.width);
+	}
+
+	[Fact]
+	public void DeckCardDroppedOutsideGoesBackAndUndoLeavesTheGuidedMode()
+	{
+		MthLevelInst Inst = Play("10");
+		MthCardBase Deck = Inst.m_LDeck[0];
+		Rect Home = Deck.m_WhereGlobal;
+		Drag(Home.center, new Vector2(600, 500));
+		Assert.Equal("1*(x + 0) = 1/1", Line());
+		Drag(Home.center, new Vector2(256, 430));
+		Drag(Home.center, new Vector2(600, 500));
+		Assert.Equal("1*(x + 0)/1 = 1/Gauffre/1", Line());
+		Assert.True(Home.x == Deck.m_WhereGlobal.x && Home.y == Deck.m_WhereGlobal.y);
+		Undo();
+		Assert.Equal("1*(x + 0) = 1/1", Line());
+		Tap(In(Term(true, 0), 0));
+		Assert.Equal("x + 0 = 1/1", Line());
+		Assert.Equal(0, Engine.Drawings.FindAll(D => D.Texture == "Images/Fx/Hand" || D.Texture == "Images/Fx/SnapTarget").Count);
+	}
 }
