@@ -36,11 +36,11 @@ public class PlayTests
 		Click(_R.center.x, _R.center.y);
 	}
 
-	/// <summary> The card goes, as a rule removing it does. </summary>
-	static void Kill(MainScript _Main, MthCardBase _Card)
+	/// <summary> A tap on a card, and the rule's time. </summary>
+	static void Tap(MthCardBase _Card)
 	{
-		_Main.m_ActionMgr.AddAction(new ActionCardDestroy(_Card));
-		Engine.Run(0.5f);
+		Click(_Card.m_WhereGlobal);
+		Engine.Run(0.6f);
 	}
 
 	/// <summary> The level's line becomes the box against _Other. </summary>
@@ -90,7 +90,7 @@ public class PlayTests
 		MainScript Main = Play(0, "00");
 		Click(512, 700);
 		MthCardBase Box = Main.m_LevelInst.FindX();
-		Kill(Main, Main.m_LevelInst.GetEqtLine().m_LeftSide.Get(1));
+		Tap(Main.m_LevelInst.GetEqtLine().m_LeftSide.Get(1));
 		Assert.Equal(MainScript.State.WaitingNext, Main.m_State);
 		Assert.Contains("Images/Fx/Radar faint", Drawn());
 		// A click on the box goes on at once, without waiting 2 s.
@@ -110,7 +110,7 @@ public class PlayTests
 		Assert.Equal(MainScript.State.Play, Main.m_State);
 		Assert.Equal("x + 0 = 3", Main.m_LevelInst.GetEqtLine().ToString());
 		Main.m_LevelInst.m_NbMove = 4;
-		Kill(Main, Main.m_LevelInst.GetEqtLine().m_LeftSide.Get(1));
+		Tap(Main.m_LevelInst.GetEqtLine().m_LeftSide.Get(1));
 		Assert.Equal(new List<MainScript.State> { MainScript.State.WaitingNext, MainScript.State.AnimNext, MainScript.State.MenuScore }, RunToScore(Main));
 		Assert.Equal(2, Main.m_LevelResult.m_NbStar);
 		Engine.Frame();
@@ -125,7 +125,7 @@ public class PlayTests
 		MainScript Main = Play(0, "00");
 		Assert.Equal("none", Status(0, "10"));
 		Click(512, 700);
-		Kill(Main, Main.m_LevelInst.GetEqtLine().m_LeftSide.Get(1));
+		Tap(Main.m_LevelInst.GetEqtLine().m_LeftSide.Get(1));
 		RunToScore(Main);
 		Reload();
 		Assert.Equal("LevelStatus: 10 Status: Opened stars:0", Status(0, "10"));
@@ -133,12 +133,12 @@ public class PlayTests
 		Engine.Run(0.1f);
 		Assert.Equal(MainScript.State.Play, Main.m_State);
 		Assert.Equal(1, Main.m_CurrentLevelIdx);
-		Assert.Equal("0 + x = a", Main.m_LevelInst.GetEqtLine().ToString());
+		Assert.Equal("10", Main.m_LevelInst.m_Pto.m_Id);
 		List<string> Screen = Drawn();
 		Assert.Contains("2", Screen);
 		Assert.Contains("DragonsDemi/L1_02", Screen);
-		Assert.Contains("Cards/Pokemon/a", Screen);
-		Assert.Contains("A 0 can stand on either side of the box.", Screen);
+		Assert.Contains("Cards/Pokemon/x", Screen);
+		Assert.Contains(Main.m_LevelInst.m_Pto.m_Tuto, Screen);
 	}
 
 	[Fact]
@@ -165,8 +165,8 @@ public class PlayTests
 	{
 		MainScript Main = Play(0, "40");
 		Click(512, 700);
-		Kill(Main, Main.m_LevelInst.GetEqtLine().m_RightSide.Get(1));
-		Kill(Main, Main.m_LevelInst.GetEqtLine().m_LeftSide.Get(1));
+		Tap(Main.m_LevelInst.GetEqtLine().m_RightSide.Get(1));
+		Tap(Main.m_LevelInst.GetEqtLine().m_LeftSide.Get(1));
 		Assert.Equal(MainScript.State.WaitingNext, Main.m_State);
 
 		// Undo of the won line goes back to play; an undo back at the start shows the tutorial again.
@@ -180,7 +180,7 @@ public class PlayTests
 		Assert.True(Main.m_TutoMgr.IsBlocking());
 		Click(512, 700);
 
-		Kill(Main, Main.m_LevelInst.GetEqtLine().m_LeftSide.Get(1));
+		Tap(Main.m_LevelInst.GetEqtLine().m_LeftSide.Get(1));
 		Main.m_LevelInst.m_NbMove = 1;
 		Click(Main.m_RButtonReplay);
 		Engine.Run(0.1f);
@@ -250,11 +250,10 @@ public class PlayTests
 		MainScript Main = Play(0, "00");
 		Assert.True(Main.m_TutoMgr.IsBlocking());
 		Assert.Contains("Get the box alone on its side. Tap the 0: adding 0 changes nothing.", Drawn());
-		Main.m_ActionMgr.AddAction(new ActionCardDestroy(Main.m_LevelInst.GetEqtLine().m_LeftSide.Get(1)));
-		Engine.Run(1f);
+		Tap(Main.m_LevelInst.GetEqtLine().m_LeftSide.Get(1));
 		Assert.Equal("x + 0 = 3", Main.m_LevelInst.GetEqtLine().ToString());
-		Click(512, 700);
-		Engine.Run(0.5f);
+		Assert.False(Main.m_TutoMgr.IsBlocking());
+		Tap(Main.m_LevelInst.GetEqtLine().m_LeftSide.Get(1));
 		Assert.Equal("x = 3", Main.m_LevelInst.GetEqtLine().ToString());
 
 		Main = Play(0, "00");

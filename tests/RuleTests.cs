@@ -19,6 +19,9 @@ public class RuleTests
 		ScInfoMgr.m_LevelToLoad = _Id;
 		Engine.LoadScene("MathPlay");
 		Engine.Run(0.1f);
+		// A tap closes the level's tutorial, shown at its start.
+		Mouse(new Vector2(512, 700), true);
+		Mouse(new Vector2(512, 700), false);
 		if (_Pto != null)
 		{
 			MthLevelInst.m_Instance.Start(new MthLvlDebug(_Pto));
@@ -187,6 +190,8 @@ public class RuleTests
 		Assert.True(Home.x == Deck.m_WhereGlobal.x && Home.y == Deck.m_WhereGlobal.y);
 		Undo();
 		Assert.Equal("1*(x + 0) = 1/1", Line());
+		// Back at the start line, the level's tutorial is shown again: a tap closes it.
+		Tap(In(Term(true, 0), 0));
 		Tap(In(Term(true, 0), 0));
 		Assert.Equal("x + 0 = 1/1", Line());
 		Assert.Equal(0, Engine.Drawings.FindAll(D => D.Texture == "Images/Fx/Hand" || D.Texture == "Images/Fx/SnapTarget").Count);
