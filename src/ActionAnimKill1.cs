@@ -38,7 +38,7 @@ public class ActionAnimKill1 : ActionCardBase
 	{
 		base.StartAction();
 		m_StartTime = Time.time;
-		m_StartPos = new Vector2(m_Card.m_WhereLocal.x, m_Card.m_WhereLocal.y);
+		m_StartPos = new Vector2(m_Card.m_DecalCardX, m_Card.m_DecalCardY);
 		m_StartZoom = m_Card.m_ZoomLocal;
 	}
 
@@ -58,8 +58,8 @@ public class ActionAnimKill1 : ActionCardBase
 		{
 			Way = new Vector2(1f, 0f);
 		}
-		m_Card.m_WhereLocal.x = m_StartPos.x + Way.x * KILL_DIST * t;
-		m_Card.m_WhereLocal.y = m_StartPos.y + Way.y * KILL_DIST * t;
+		m_Card.m_DecalCardX = m_StartPos.x + Way.x * KILL_DIST * t;
+		m_Card.m_DecalCardY = m_StartPos.y + Way.y * KILL_DIST * t;
 		m_Card.m_ZoomLocal = m_StartZoom * (1f - t);
 		return t < 1f;
 	}

@@ -22,7 +22,7 @@ public class ActionAnimKill1Forbidden : ActionCardBase
 
 	private float m_StartTime;
 
-	/// <summary> Where the card rests, its x before any shake. </summary>
+	/// <summary> Where the card rests, its shift m_DecalCardX before any shake. </summary>
 	private float m_StartX;
 
 	/// <summary> Set when finished, or when a newer shake of the card took over. </summary>
@@ -37,7 +37,7 @@ public class ActionAnimKill1Forbidden : ActionCardBase
 	{
 		base.StartAction();
 		m_StartTime = Time.time;
-		m_StartX = m_Card.m_WhereLocal.x;
+		m_StartX = m_Card.m_DecalCardX;
 		ActionAnimKill1Forbidden Older;
 		if (m_LShaking.TryGetValue(m_Card, out Older))
 		{
@@ -63,7 +63,7 @@ public class ActionAnimKill1Forbidden : ActionCardBase
 			EndAction();
 			return false;
 		}
-		m_Card.m_WhereLocal.x = m_StartX + SHAKE_AMPLITUDE * (1f - t) * Mathf.Sin(2f * Mathf.PI * SHAKE_FREQUENCY * SHAKE_LENGTH * t);
+		m_Card.m_DecalCardX = m_StartX + SHAKE_AMPLITUDE * (1f - t) * Mathf.Sin(2f * Mathf.PI * SHAKE_FREQUENCY * SHAKE_LENGTH * t);
 		return true;
 	}
 
@@ -74,7 +74,7 @@ public class ActionAnimKill1Forbidden : ActionCardBase
 	{
 		if (m_IsStarted && !m_IsDone)
 		{
-			m_Card.m_WhereLocal.x = m_StartX;
+			m_Card.m_DecalCardX = m_StartX;
 			m_LShaking.Remove(m_Card);
 			m_IsDone = true;
 		}

@@ -13,7 +13,9 @@ using UnityEngine;
 ///   PrefMgr.GetCardZoomVector(), groups at 1). m_ZoomGlobal = parent's m_ZoomGlobal x m_ZoomLocal,
 ///   set by the parent's layout (a side's own zoom is its m_ZoomLocal).
 /// - m_WhereGlobal: where the card was last drawn, layout coordinates: x, y = parent's global
-///   position + m_WhereLocal x parent's zoom, size = m_WhereLocal size x m_ZoomGlobal.
+///   position + (m_WhereLocal + m_DecalCard) x parent's zoom, size = m_WhereLocal size x m_ZoomGlobal.
+/// - m_DecalCardX, m_DecalCardY: a shift of the drawn card that no layout resets; animations of a
+///   card inside a group (a shake, a slide) move it through them.
 /// - m_ShowCard: drawn or not; a hidden group hides its children.
 /// </summary>
 public class MthCardBase
@@ -45,7 +47,7 @@ public class MthCardBase
 	/// </summary>
 	public virtual void DrawCardOnly(Vector2 _where, Vector2 _zoom)
 	{
-		m_WhereGlobal = new Rect(_where.x + m_WhereLocal.x * _zoom.x, _where.y + m_WhereLocal.y * _zoom.y,
+		m_WhereGlobal = new Rect(_where.x + (m_WhereLocal.x + m_DecalCardX) * _zoom.x, _where.y + (m_WhereLocal.y + m_DecalCardY) * _zoom.y,
 									m_WhereLocal.width * m_ZoomGlobal.x, m_WhereLocal.height * m_ZoomGlobal.y);
 
 		if (m_ShowCard && m_Tex != null)

@@ -168,7 +168,7 @@ public class MthCardGroupBase : MthCardBase
 	/// </summary>
 	public override void DrawCardOnly(Vector2 _where, Vector2 _zoom)
 	{
-		m_WhereGlobal = new Rect(_where.x + m_WhereLocal.x * _zoom.x, _where.y + m_WhereLocal.y * _zoom.y,
+		m_WhereGlobal = new Rect(_where.x + (m_WhereLocal.x + m_DecalCardX) * _zoom.x, _where.y + (m_WhereLocal.y + m_DecalCardY) * _zoom.y,
 									m_WhereLocal.width * m_ZoomGlobal.x, m_WhereLocal.height * m_ZoomGlobal.y);
 		if (!m_ShowCard)
 		{

@@ -114,13 +114,13 @@ public class ActionTests
 		Start(new ActionAnimKill1Forbidden(Card));
 
 		Engine.Run(0.1f);
-		Assert.NotEqual(300f, Card.m_WhereLocal.x);
+		Assert.NotEqual(0f, Card.m_DecalCardX);
 		// A second tap while it shakes starts from the shaken place.
 		ActionTestHost.m_Mgr.AddAction(new ActionAnimKill1Forbidden(Card));
 		Engine.Run(0.5f);
-		Assert.NotEqual(300f, Card.m_WhereLocal.x);
+		Assert.NotEqual(0f, Card.m_DecalCardX);
 		Engine.Run(0.5f);
-		Assert.Equal(new Rect(300, 200, 72, 72), Card.m_WhereLocal);
+		Assert.Equal(0f, Card.m_DecalCardX);
 	}
 
 	[Fact]
