@@ -181,8 +181,8 @@ public class MthLevelInst
 		Layout();
 		if (!m_EqtLineList.IsLastKept())
 		{
-			// Rules leave new terms where old ones were and lifted terms may meet: the terms of a
-			// side where two meet are put back in a row on its half of the board.
+			// Rules leave new terms where old ones were and lifted terms may meet or leave their
+			// half: the terms of such a side are put back in a row on its half of the board.
 			PlaceInRowIfMeeting(m_EqtLine.m_LeftSide, m_Board.m_RectBoard1);
 			PlaceInRowIfMeeting(m_EqtLine.m_RightSide, m_Board.m_RectBoard2);
 		}
@@ -194,6 +194,12 @@ public class MthLevelInst
 		List<MthCardBase> LTerm = Terms(_Side);
 		for (int i = 0; i < LTerm.Count; i++)
 		{
+			Rect T = RootRect(LTerm[i]);
+			if (T.x < _Board.x || T.x + T.width > _Board.x + _Board.width || T.y < _Board.y || T.y + T.height > _Board.y + _Board.height)
+			{
+				MthBoard.PlaceInRow(LTerm, _Board, MthBoard.TERM_SPACE);
+				return;
+			}
 			for (int j = i + 1; j < LTerm.Count; j++)
 			{
 				Rect A = RootRect(LTerm[i]);
