@@ -283,24 +283,24 @@ public class LevelTests
 	{
 		MthLevelInst Inst = Play(0, "00");
 		MthCardBase Three = Inst.GetEqtLine().m_RightSide.Get(0);
-		Three.m_WhereLocal = new Rect(0, 100, 72, 72);
+		Three.m_WhereLocal = new Rect(600, 200, 72, 72);
 		MthCardEltNum Two = new MthCardEltNum(2, MthCardPto.CardType.Pokemon);
 		Two.m_ShowCard = false;
 		ActionSerie Add = new ActionSerie();
 		Add.AddAction(new ActionCardAddToBoard(Two, new Vector2(600, 500), false, true));
 		Add.AddAction(new ActionCardShow(Two, true));
 		ActionMgr Mgr = MainScript.m_Instance.m_ActionMgr;
-		Mgr.AddAction(new ActionCardGoTo(Three, new Vector2(100, 100), 100f));
+		Mgr.AddAction(new ActionCardGoTo(Three, new Vector2(700, 200), 100f));
 		Mgr.AddAction(new ActionCardZoom(Three, new Vector2(3, 3), 1f));
 		Mgr.AddAction(Add);
 		Engine.Run(0.5f);
-		Assert.Equal(50, Three.m_WhereLocal.x, 0);
+		Assert.Equal(650, Three.m_WhereLocal.x, 0);
 		Assert.Equal(2, Three.m_ZoomLocal.x, 1);
 		Assert.Equal("2 + 3", Inst.GetEqtLine().m_RightSide.GetText());
 		Assert.Contains(Engine.Drawings, delegate(Engine.Drawn D) { return D.Texture == "Cards/Pokemon/2" && D.Rect.x == 600; });
 		Assert.Equal(MthLevelInst.State.Acting, Inst.m_State);
 		Engine.Run(0.6f);
-		Assert.Equal(100, Three.m_WhereLocal.x);
+		Assert.Equal(700, Three.m_WhereLocal.x);
 		Assert.Equal(3, Three.m_ZoomLocal.x);
 		Assert.Equal(MthLevelInst.State.Waiting, Inst.m_State);
 	}
