@@ -5,7 +5,7 @@ using UnityEngine;
 /// (its top left at the position, its size the texture's times the zoom) that grows to twice its
 /// size around its centre and fades out over KILL_LENGTH seconds.
 /// </summary>
-public class ActionAnimKill0 : ActionBase
+public class ActionAnimKill0 : ActionWait
 {
 	/// <summary> Seconds the puff lasts. </summary>
 	const float KILL_LENGTH = 0.5f;
@@ -14,11 +14,10 @@ public class ActionAnimKill0 : ActionBase
 
 	private Vector2 m_Zoom;
 
-	private float m_StartTime;
-
 	private Texture2D m_Tex;
 
 	public ActionAnimKill0(Vector2 _Pos, Vector2 _Zoom)
+		: base(KILL_LENGTH)
 	{
 		m_Pos = _Pos;
 		m_Zoom = _Zoom;
@@ -27,17 +26,7 @@ public class ActionAnimKill0 : ActionBase
 	public override void StartAction()
 	{
 		base.StartAction();
-		m_StartTime = Time.time;
 		TextureUtil.LoadFromBytes(ref m_Tex, "Images/Fx/Kill0");
-	}
-
-	public override bool DoAction()
-	{
-		if (!m_IsStarted)
-		{
-			StartAction();
-		}
-		return Time.time < m_StartTime + KILL_LENGTH;
 	}
 
 	public override bool OnGUI()

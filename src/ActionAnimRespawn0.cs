@@ -5,7 +5,7 @@ using UnityEngine;
 /// (its top left at the position, its size the texture's times the zoom) that grows from nothing
 /// around its centre and fades in over RESPAWN_LENGTH seconds; the new card is shown after it.
 /// </summary>
-public class ActionAnimRespawn0 : ActionBase
+public class ActionAnimRespawn0 : ActionWait
 {
 	/// <summary> Seconds the glow lasts. </summary>
 	const float RESPAWN_LENGTH = 0.5f;
@@ -14,11 +14,10 @@ public class ActionAnimRespawn0 : ActionBase
 
 	private Vector2 m_Zoom;
 
-	private float m_StartTime;
-
 	private Texture2D m_Tex;
 
 	public ActionAnimRespawn0(Vector2 _Pos, Vector2 _Zoom)
+		: base(RESPAWN_LENGTH)
 	{
 		m_Pos = _Pos;
 		m_Zoom = _Zoom;
@@ -27,17 +26,7 @@ public class ActionAnimRespawn0 : ActionBase
 	public override void StartAction()
 	{
 		base.StartAction();
-		m_StartTime = Time.time;
 		TextureUtil.LoadFromBytes(ref m_Tex, "Images/Fx/Respawn0");
-	}
-
-	public override bool DoAction()
-	{
-		if (!m_IsStarted)
-		{
-			StartAction();
-		}
-		return Time.time < m_StartTime + RESPAWN_LENGTH;
 	}
 
 	public override bool OnGUI()

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Shows a text moving from one position to another over a duration. The position is the top
 /// left of the text in layout coordinates; the alpha goes from the start's to the target's.
 /// </summary>
-public class ActionShowText : ActionBase
+public class ActionShowText : ActionWait
 {
 	/// <summary>
 	/// A position and its alpha; [0] start, [1] target.
@@ -29,33 +29,14 @@ public class ActionShowText : ActionBase
 
 	private string m_Text;
 
-	private float m_Duration;
-
-	private float m_StartTime;
-
 	public ActionShowText(Vector2 _From, Vector2 _To, FontMgr.Type _FontType, int _FontSize, string _Text, float _Duration)
+		: base(_Duration)
 	{
 		m_LPosTarget[0].m_Pos = _From;
 		m_LPosTarget[1].m_Pos = _To;
 		m_FontType = _FontType;
 		m_FontSize = _FontSize;
 		m_Text = _Text;
-		m_Duration = _Duration;
-	}
-
-	public override void StartAction()
-	{
-		base.StartAction();
-		m_StartTime = Time.time;
-	}
-
-	public override bool DoAction()
-	{
-		if (!m_IsStarted)
-		{
-			StartAction();
-		}
-		return Time.time < m_StartTime + m_Duration;
 	}
 
 	/// <summary>
@@ -63,7 +44,7 @@ public class ActionShowText : ActionBase
 	/// </summary>
 	private float Progress()
 	{
-		return m_Duration > 0f ? Mathf.Clamp01((Time.time - m_StartTime) / m_Duration) : 1f;
+		return m_WaitLength > 0f ? Mathf.Clamp01((Time.time - m_StartTime) / m_WaitLength) : 1f;
 	}
 
 	/// <summary>

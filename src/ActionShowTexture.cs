@@ -5,7 +5,7 @@ using UnityEngine;
 /// one is set. The position is the texture's top left in layout coordinates; its size is the
 /// texture's times the zoom.
 /// </summary>
-public class ActionShowTexture : ActionBase
+public class ActionShowTexture : ActionWait
 {
 	private Vector2 m_Pos;
 
@@ -13,41 +13,22 @@ public class ActionShowTexture : ActionBase
 
 	private Texture m_Tex;
 
-	private float m_Duration;
-
 	private bool m_HasStartingPos;
 
 	private Vector2 m_StartingPos;
 
-	private float m_StartTime;
-
 	public ActionShowTexture(Vector2 _Pos, Vector2 _Zoom, Texture _Tex, float _Duration)
+		: base(_Duration)
 	{
 		m_Pos = _Pos;
 		m_Zoom = _Zoom;
 		m_Tex = _Tex;
-		m_Duration = _Duration;
 	}
 
 	public void SetStartingPos(Vector2 _Pos)
 	{
 		m_HasStartingPos = true;
 		m_StartingPos = _Pos;
-	}
-
-	public override void StartAction()
-	{
-		base.StartAction();
-		m_StartTime = Time.time;
-	}
-
-	public override bool DoAction()
-	{
-		if (!m_IsStarted)
-		{
-			StartAction();
-		}
-		return Time.time < m_StartTime + m_Duration;
 	}
 
 	public override bool OnGUI()
@@ -60,7 +41,7 @@ public class ActionShowTexture : ActionBase
 		Vector2 Where = m_Pos;
 		if (m_HasStartingPos)
 		{
-			float t = m_Duration > 0f ? (Time.time - m_StartTime) / m_Duration : 1f;
+			float t = m_WaitLength > 0f ? (Time.time - m_StartTime) / m_WaitLength : 1f;
 			Where.x = Mathf.Lerp(m_StartingPos.x, m_Pos.x, t);
 			Where.y = Mathf.Lerp(m_StartingPos.y, m_Pos.y, t);
 		}
