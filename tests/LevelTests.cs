@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static TitleScreenTests;
 
 public class LevelTests
 {
@@ -36,14 +37,6 @@ public class LevelTests
 		MthLevelInst Inst = new MthLevelInst();
 		Inst.Start(new MthLvlDebug(Pto));
 		return Inst;
-	}
-
-	static void Click(float _X, float _Y)
-	{
-		Engine.SetMouse(_X, Screen.height - _Y, true);
-		Engine.Frame();
-		Engine.SetMouse(_X, Screen.height - _Y, false);
-		Engine.Frame();
 	}
 
 	static GUITexture Object(string _Name)

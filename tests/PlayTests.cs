@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static TitleScreenTests;
 
 public class PlayTests
 {
@@ -21,19 +22,6 @@ public class PlayTests
 		Engine.LoadScene("MathPlay");
 		Engine.Run(0.1f);
 		return MainScript.m_Instance;
-	}
-
-	static void Click(float _X, float _Y)
-	{
-		Engine.SetMouse(_X, Screen.height - _Y, true);
-		Engine.Frame();
-		Engine.SetMouse(_X, Screen.height - _Y, false);
-		Engine.Frame();
-	}
-
-	static void Click(Rect _R)
-	{
-		Click(_R.center.x, _R.center.y);
 	}
 
 	/// <summary> A tap on a card, and the rule's time. </summary>

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TitleScreenTests;
 using PlayerPrefs = PreviewLabs.PlayerPrefs;
 
 public class PlayerTests
@@ -50,14 +51,6 @@ public class PlayerTests
 	}
 
 	/// <summary> A click at a layout position (the screen is the layout's size). </summary>
-	static void Click(float _X, float _Y)
-	{
-		Engine.SetMouse(_X, UnityEngine.Screen.height - _Y, true);
-		Engine.Frame();
-		Engine.SetMouse(_X, UnityEngine.Screen.height - _Y, false);
-		Engine.Frame();
-	}
-
 	static void Key(KeyCode _Key)
 	{
 		Engine.PressKey(_Key);

@@ -24,6 +24,20 @@ public class TitleScreenTests
 		PlPlayerMgr.m_CurrentPlayer = null;
 	}
 
+	/// <summary> Button 0 down one frame and up the next at X Y (GUI coordinates). </summary>
+	internal static void Click(float _X, float _Y)
+	{
+		Engine.SetMouse(_X, Screen.height - _Y, true);
+		Engine.Frame();
+		Engine.SetMouse(_X, Screen.height - _Y, false);
+		Engine.Frame();
+	}
+
+	internal static void Click(Rect _R)
+	{
+		Click(_R.center.x, _R.center.y);
+	}
+
 	static void StartIntro()
 	{
 		Engine.Reset();
