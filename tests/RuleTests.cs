@@ -119,6 +119,16 @@ public class RuleTests
 		Tap(In(Term(false, 0), 1));
 		Assert.Equal("x + 0 = 1", Line());
 		Assert.Equal(4, Inst.m_NbMove);
+
+		// A product that loses its 1 below the bar stays on its half of the board.
+		MthLevelPto Pto = new MthLevelPto();
+		Pto.m_Left = "1*(x + 0)/1";
+		Pto.m_Right = "1";
+		Play("10", Pto);
+		Tap(In(Term(true, 0), 2));
+		Assert.Equal("1*(x + 0) = 1", Line());
+		Rect Half = MthBoard.m_Instance.m_RectBoard1;
+		Assert.True(Term(true, 0).m_WhereGlobal.x + Term(true, 0).m_WhereGlobal.width <= Half.x + Half.width);
 	}
 
 	[Fact]
