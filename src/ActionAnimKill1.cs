@@ -22,8 +22,6 @@ public class ActionAnimKill1 : ActionCardBase
 
 	private Direction m_Direction;
 
-	private float m_StartTime;
-
 	private Vector2 m_StartPos;
 
 	private Vector2 m_StartZoom;
@@ -37,7 +35,6 @@ public class ActionAnimKill1 : ActionCardBase
 	public override void StartAction()
 	{
 		base.StartAction();
-		m_StartTime = Time.time;
 		m_StartPos = new Vector2(m_Card.m_DecalCardX, m_Card.m_DecalCardY);
 		m_StartZoom = m_Card.m_ZoomLocal;
 	}

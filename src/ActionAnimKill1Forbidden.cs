@@ -20,8 +20,6 @@ public class ActionAnimKill1Forbidden : ActionCardBase
 	/// <summary> The running shake of each card. </summary>
 	private static Dictionary<MthCardBase, ActionAnimKill1Forbidden> m_LShaking = new Dictionary<MthCardBase, ActionAnimKill1Forbidden>();
 
-	private float m_StartTime;
-
 	/// <summary> Where the card rests, its shift m_DecalCardX before any shake. </summary>
 	private float m_StartX;
 
@@ -36,7 +34,6 @@ public class ActionAnimKill1Forbidden : ActionCardBase
 	public override void StartAction()
 	{
 		base.StartAction();
-		m_StartTime = Time.time;
 		m_StartX = m_Card.m_DecalCardX;
 		ActionAnimKill1Forbidden Older;
 		if (m_LShaking.TryGetValue(m_Card, out Older))

@@ -16,8 +16,6 @@ public class ActionCardWantsToGo : ActionCardBase
 
 	private RlRuleBase.WantsToGoArg m_Arg;
 
-	private float m_StartTime;
-
 	private Vector2 m_StartZoom;
 
 	private bool m_IsRunning;
@@ -31,7 +29,6 @@ public class ActionCardWantsToGo : ActionCardBase
 	public override void StartAction()
 	{
 		base.StartAction();
-		m_StartTime = Time.time;
 		m_StartZoom = m_Card.m_ZoomLocal;
 		m_IsRunning = true;
 	}

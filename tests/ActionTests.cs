@@ -117,7 +117,7 @@ public class ActionTests
 		Assert.NotEqual(0f, Card.m_DecalCardX);
 		// A second tap while it shakes starts from the shaken place.
 		ActionTestHost.m_Mgr.AddAction(new ActionAnimKill1Forbidden(Card));
-		Engine.Run(0.5f);
+		Engine.Run(0.3f);
 		Assert.NotEqual(0f, Card.m_DecalCardX);
 		Engine.Run(0.5f);
 		Assert.Equal(0f, Card.m_DecalCardX);
