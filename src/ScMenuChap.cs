@@ -24,7 +24,9 @@ public class ScMenuChap : ScBase
 	float 	m_EtoileResize=0.6f;
 	float 	m_Delay 		= 0.1f;
 	float   m_DelayTime;
-	public float 	m_decreaseVx = 0.999f;
+	// The scroll speed keeps nine tenths of itself a step: a throw stops within a fraction of a
+	// second, and the push back at either end dies out instead of carrying the map away.
+	public float 	m_decreaseVx = 0.9f;
 	public bool  m_ScreenIsMoving;
 	public float m_vx;
 	

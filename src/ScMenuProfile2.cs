@@ -115,13 +115,17 @@ public class ScMenuProfile2 : ScBase
 		}
 
 		/// <summary>
-		/// An empty name is refused.
+		/// An empty name, or one another slot has (progress is saved under the name), is refused.
 		/// </summary>
 		void Confirm()
 		{
 			string name = m_Text.Trim();
 			int slot = PrefMgr.m_SlotSelected;
 			m_Refused = name.Length == 0 ? "Profile.NameEmpty" : null;
+			for (int i = 0; i < PrefMgr.m_ASlotAvatarName.Length; ++i)
+			{
+				if (i != slot && name.Length > 0 && name == PrefMgr.m_ASlotAvatarName[i]) m_Refused = "Profile.NameUsed";
+			}
 			if (m_Refused != null)
 			{
 				GOMusicMgr.PlayClip2D("Sons/locked_chapter_or_level/locked_chapter3");

@@ -240,6 +240,14 @@ public class MenuTests : IDisposable
 			Run(Engine.Step);
 		}
 		Assert.InRange(GameObject.Find("ile1").guiTexture.pixelInset.x, x - 700, x - 300);
+		// Thrown back past the first island, the map returns to it and stays there.
+		for (int i = -1; i <= 10; i++)
+		{
+			Engine.SetMouse(300 + 80 * Math.Max(i, 0), 400, i >= 0 && i < 10);
+			Run(Engine.Step);
+		}
+		Run(3f);
+		Assert.InRange(GameObject.Find("ile1").guiTexture.pixelInset.x, x - 100, x + 100);
 	}
 
 	[Theory]

@@ -240,7 +240,10 @@ public class PlayerTests
 		Type("  ");
 		Key(KeyCode.Return);
 		Assert.Contains(TextMgr.Get("Profile.NameEmpty"), Drawn());
-		Type("Ann");
+		Type("Joe");
+		Key(KeyCode.Return);
+		Assert.Contains(TextMgr.Get("Profile.NameUsed"), Drawn());
+		Type("\b\b\bAnn");
 		Key(KeyCode.Return);
 		Assert.Contains("Ann", Drawn());
 		Assert.Equal("Ann", PrefMgr.m_ASlotAvatarName[2]);
