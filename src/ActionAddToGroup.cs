@@ -12,8 +12,6 @@ public class ActionAddToGroup : ActionCardBase
 
 	private MthCardGroupMult m_Group;
 
-	private Vector2 m_Zoom;
-
 	public ActionAddToGroup(MthCardBase _Card, bool _Positiv, MthCardGroupMult _Group)
 	{
 		m_Card = _Card;
@@ -24,7 +22,6 @@ public class ActionAddToGroup : ActionCardBase
 	public override void StartAction()
 	{
 		base.StartAction();
-		m_Zoom = m_Card.m_ZoomLocal;
 		m_Card.m_ZoomLocal = new Vector2(0, 0);
 		m_Group.Add(m_Card, m_Positiv, false);
 	}
@@ -36,7 +33,7 @@ public class ActionAddToGroup : ActionCardBase
 			StartAction();
 		}
 		float T = Progress(DURATION);
-		m_Card.m_ZoomLocal = m_Zoom * T;
+		m_Card.m_ZoomLocal = m_StartZoom * T;
 		return T < 1f;
 	}
 }

@@ -11,16 +11,16 @@ public class ActionCardAddToBoard : ActionCardBase
 	private bool m_IsLeft;
 
 	/// <summary>
-	/// The fourth argument: the card goes first on its side (false in RlRuleKill0: last).
+	/// The card goes first on its side, else last (RlRuleKill0).
 	/// </summary>
-	private bool m_Flag;
+	private bool m_AtStart;
 
-	public ActionCardAddToBoard(MthCardBase _Card, Vector2 _Pos, bool _IsLeft, bool _Flag)
+	public ActionCardAddToBoard(MthCardBase _Card, Vector2 _Pos, bool _IsLeft, bool _AtStart)
 	{
 		m_Card = _Card;
 		m_Pos = _Pos;
 		m_IsLeft = _IsLeft;
-		m_Flag = _Flag;
+		m_AtStart = _AtStart;
 	}
 
 	public override bool DoAction()
@@ -33,7 +33,7 @@ public class ActionCardAddToBoard : ActionCardBase
 		MthCardGroupBase Side = m_IsLeft ? Line.m_LeftSide : Line.m_RightSide;
 		m_Card.m_WhereLocal.x = m_Pos.x;
 		m_Card.m_WhereLocal.y = m_Pos.y;
-		Side.Add(m_Card, true, m_Flag);
+		Side.Add(m_Card, true, m_AtStart);
 		return false;
 	}
 }

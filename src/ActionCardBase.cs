@@ -13,6 +13,11 @@ public class ActionCardBase : ActionBase
 	/// </summary>
 	protected float m_StartTime;
 
+	/// <summary>
+	/// The card's m_ZoomLocal at the start.
+	/// </summary>
+	protected Vector2 m_StartZoom;
+
 	public ActionCardBase()
 	{
 	}
@@ -26,6 +31,10 @@ public class ActionCardBase : ActionBase
 	{
 		base.StartAction();
 		m_StartTime = Time.time - Time.deltaTime;
+		if (m_Card != null)
+		{
+			m_StartZoom = m_Card.m_ZoomLocal;
+		}
 	}
 
 	/// <summary>

@@ -8,20 +8,9 @@ public class ActionCardDestroy : ActionCardBase
 {
 	public const float DURATION = 0.15f;
 
-	private Vector2 m_StartZoom;
-
 	public ActionCardDestroy(MthCardBase _Card)
 	{
 		m_Card = _Card;
-	}
-
-	public override void StartAction()
-	{
-		base.StartAction();
-		if (m_Card != null)
-		{
-			m_StartZoom = m_Card.m_ZoomLocal;
-		}
 	}
 
 	public override bool DoAction()

@@ -16,8 +16,6 @@ public class ActionCardZoom : ActionCardBase
 
 	private Vector2 m_StartPos;
 
-	private Vector2 m_StartZoom;
-
 	public ActionCardZoom(MthCardBase _Card, Vector2 _Zoom, float _Duration)
 	{
 		m_Card = _Card;
@@ -38,7 +36,6 @@ public class ActionCardZoom : ActionCardBase
 		if (m_Card != null)
 		{
 			m_StartPos = new Vector2(m_Card.m_WhereLocal.x, m_Card.m_WhereLocal.y);
-			m_StartZoom = m_Card.m_ZoomLocal;
 		}
 	}
 

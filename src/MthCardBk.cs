@@ -17,16 +17,12 @@ public static class MthCardBk
 	/// </summary>
 	public static Texture2D GetCardTex(MthCardPto.CardType _CardType, string _Value)
 	{
-		return GetTex("Cards/" + _CardType + "/" + _Value);
-	}
-
-	public static Texture2D GetTex(string _Path)
-	{
+		string Path = "Cards/" + _CardType + "/" + _Value;
 		Texture2D Tex;
-		if (!m_DTex.TryGetValue(_Path, out Tex))
+		if (!m_DTex.TryGetValue(Path, out Tex))
 		{
-			Tex = (Texture2D)Resources.Load(_Path);
-			m_DTex[_Path] = Tex;
+			Tex = (Texture2D)Resources.Load(Path);
+			m_DTex[Path] = Tex;
 		}
 		return Tex;
 	}

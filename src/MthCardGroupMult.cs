@@ -181,18 +181,18 @@ public class MthCardGroupMult : MthCardGroupBase
 	/// </summary>
 	public override string GetText()
 	{
-		string S = string.Join("*", ChildTexts(true, false).ToArray());
-		foreach (string Den in ChildTexts(false, false))
-		{
-			S += "/" + Den;
-		}
-		return S;
+		return Text(false);
 	}
 
 	public override string GetKey()
 	{
-		string S = string.Join("*", ChildTexts(true, true).ToArray());
-		foreach (string Den in ChildTexts(false, true))
+		return Text(true);
+	}
+
+	private string Text(bool _Sorted)
+	{
+		string S = string.Join("*", ChildTexts(true, _Sorted).ToArray());
+		foreach (string Den in ChildTexts(false, _Sorted))
 		{
 			S += "/" + Den;
 		}

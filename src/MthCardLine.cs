@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
 /// An equation line: left side = right side, each a sum (MthCardGroupAdd) of terms.
@@ -38,12 +37,7 @@ public class MthCardLine
 	{
 		List<string> LTok = Tokenize(_Expr);
 		int Pos = 0;
-		MthCardGroupAdd Side = ParseSum(LTok, ref Pos, _CardType);
-		if (Pos != LTok.Count)
-		{
-			Debug.LogError("Level data: unexpected '" + LTok[Pos] + "' in " + _Expr);
-		}
-		return Side;
+		return ParseSum(LTok, ref Pos, _CardType);
 	}
 
 	private static List<string> Tokenize(string _Expr)
@@ -112,15 +106,12 @@ public class MthCardLine
 
 	private static MthCardBase ParseFactor(List<string> _LTok, ref int _Pos, MthCardPto.CardType _CardType)
 	{
-		string Tok = _Pos < _LTok.Count ? _LTok[_Pos] : "";
-		_Pos++;
+		string Tok = _LTok[_Pos++];
 		if (Tok == "(")
 		{
 			MthCardGroupAdd Bracket = ParseSum(_LTok, ref _Pos, _CardType);
-			if (_Pos < _LTok.Count && _LTok[_Pos] == ")")
-			{
-				_Pos++;
-			}
+			// The ")".
+			_Pos++;
 			return Bracket;
 		}
 		int Value;

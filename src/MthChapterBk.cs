@@ -21,8 +21,7 @@ public static class MthChapterBk
 			MthChapterPto pto = new MthChapterPto();
 			pto.m_BackgroundImage = (string)c["BackgroundImage"];
 			pto.m_NbStarMax = 3 * ((List<object>)c["Levels"]).Count;
-			object cardType;
-			MthCardPto.CardType type = c.TryGetValue("CardType", out cardType) ? (MthCardPto.CardType)System.Enum.Parse(typeof(MthCardPto.CardType), (string)cardType) : RlRuleMgr.GetPreferedCardType();
+			MthCardPto.CardType type = (MthCardPto.CardType)System.Enum.Parse(typeof(MthCardPto.CardType), (string)c["CardType"]);
 			foreach (object level in (List<object>)c["Levels"])
 			{
 				pto.m_LLevelPto.Add(MthLevelPto.Read((Dictionary<string, object>)level, type));

@@ -32,18 +32,15 @@ public class MthLevelPto
 		Pto.m_Id = (string)_Data["Id"];
 		Pto.m_Left = (string)_Data["Left"];
 		Pto.m_Right = (string)_Data["Right"];
-		object Value;
-		if (_Data.TryGetValue("Deck", out Value) && Value != null)
+		foreach (object Card in (List<object>)_Data["Deck"])
 		{
-			foreach (object Card in (List<object>)Value)
-			{
-				Pto.m_LDeck.Add(Card.ToString());
-			}
+			Pto.m_LDeck.Add(Card.ToString());
 		}
+		object Value;
 		Pto.m_BestSolution = _Data.TryGetValue("Solution", out Value) ? (string)Value : null;
-		Pto.m_NbMovesForStar = _Data.TryGetValue("NbMovesForStar", out Value) ? System.Convert.ToInt32(Value) : 0;
-		Pto.m_Tuto = _Data.TryGetValue("Tuto", out Value) ? (string)Value : null;
-		Pto.m_Hint = _Data.TryGetValue("Hint", out Value) ? (string)Value : null;
+		Pto.m_NbMovesForStar = (int)_Data["NbMovesForStar"];
+		Pto.m_Tuto = (string)_Data["Tuto"];
+		Pto.m_Hint = (string)_Data["Hint"];
 		Pto.m_BackgroundImage = _Data.TryGetValue("BackgroundImage", out Value) ? (string)Value : null;
 		Pto.m_CardType = _CardType;
 		return Pto;

@@ -8,8 +8,6 @@ using UnityEngine;
 /// </summary>
 public class ScMenuLevel : ScBase
 {
-	public static ScMenuLevel m_Inst;
-
 	/// <summary>
 	/// Levels a row, button size and space between buttons, in layout coordinates.
 	/// </summary>
@@ -17,7 +15,6 @@ public class ScMenuLevel : ScBase
 	static readonly float BUTTON_SIZE = 128f;
 	static readonly float BUTTON_SPACE = 48f;
 
-	public GUITexture m_Fond;
 	// One button a level, named "Level1", "Level2"...
 	public GUITexture[] m_AButton = new GUITexture[0];
 	public Texture2D m_TexEtoile;
@@ -26,7 +23,6 @@ public class ScMenuLevel : ScBase
 
 	private void Awake()
 	{
-		m_Inst = this;
 		CreateScBackButton("ScMenuChap");
 		PlPlayerMgr.Start();
 
@@ -42,9 +38,9 @@ public class ScMenuLevel : ScBase
 			MthLevelBk.m_Inst.StartChapter(MthChapterMgr.m_ChapterCurrent.m_Pto);
 		}
 
-		m_Fond = GameObject.Find("Fond").guiTexture;
-		m_Fond.pixelInset = new Rect(0, 0, Screen.width, Screen.height);
-		m_Fond.texture = (Texture2D)Resources.Load("Images/fond/" + MthChapterMgr.m_ChapterCurrent.m_Pto.m_BackgroundImage);
+		GUITexture Fond = GameObject.Find("Fond").guiTexture;
+		Fond.pixelInset = new Rect(0, 0, Screen.width, Screen.height);
+		Fond.texture = (Texture2D)Resources.Load("Images/fond/" + MthChapterMgr.m_ChapterCurrent.m_Pto.m_BackgroundImage);
 		m_TexEtoile = (Texture2D)Resources.Load("Images/Fx/Etoiles/Etoile");
 
 		int NbLevels = MthLevelBk.m_Inst.NbLevels();

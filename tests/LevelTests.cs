@@ -67,7 +67,7 @@ public class LevelTests
 		Engine.Run(1.5f);
 
 		Assert.Equal("ScMenuLevel1", Engine.SceneName);
-		Assert.Equal(MthLevelBk.m_Inst.NbLevels(), ScMenuLevel.m_Inst.m_AButton.Length);
+		Assert.Equal(MthLevelBk.m_Inst.NbLevels(), Engine.Objects.FindAll(delegate(GameObject G) { return G.name.StartsWith("Level"); }).Count);
 		Assert.Equal("Images/fond/kadna", Object("Level2").texture.name);
 		Engine.TakeEvents();
 		Tap("Level2");
