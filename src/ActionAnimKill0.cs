@@ -35,7 +35,7 @@ public class ActionAnimKill0 : ActionWait
 		{
 			return true;
 		}
-		float t = Mathf.Clamp01((Time.time - m_StartTime) / KILL_LENGTH);
+		float t = Progress();
 		Rect R = new Rect(m_Pos.x, m_Pos.y, m_Tex.width * m_Zoom.x, m_Tex.height * m_Zoom.y);
 		Color OldColor = GUI.color;
 		Color GuiColor = OldColor;

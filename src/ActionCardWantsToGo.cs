@@ -14,8 +14,6 @@ public class ActionCardWantsToGo : ActionCardBase
 	/// <summary> Part added to the zoom at the top of a beat. </summary>
 	const float BEAT_ZOOM = 0.1f;
 
-	private RlRuleBase.WantsToGoArg m_Arg;
-
 	private Vector2 m_StartZoom;
 
 	private bool m_IsRunning;
@@ -23,7 +21,6 @@ public class ActionCardWantsToGo : ActionCardBase
 	public ActionCardWantsToGo(MthCardBase _Card, RlRuleBase.WantsToGoArg _Arg)
 	{
 		m_Card = _Card;
-		m_Arg = _Arg;
 	}
 
 	public override void StartAction()

@@ -5,20 +5,16 @@ using UnityEngine;
 /// layout position, mapped to the emitter's local units as ActionParticleWizz does) and emits
 /// until the time is over.
 /// </summary>
-public class ActionParticle : ActionBase
+public class ActionParticle : ActionWait
 {
 	private GameObject m_Emitter;
 
-	private float m_HowLong;
-
 	private Vector3 m_Center;
 
-	private float m_StartTime;
-
 	public ActionParticle(GameObject _Emitter, float _HowLong, Vector2 _Center)
+		: base(_HowLong)
 	{
 		m_Emitter = _Emitter;
-		m_HowLong = _HowLong;
 		// Local units are 11.4 tall, centred on the screen, the width scaled by the aspect ratio.
 		m_Center.x = (_Center.x - 512f) * 11.4f / 1024f * (float)Screen.width / (float)Screen.height;
 		m_Center.y = -(_Center.y - 384f) * 11.4f / 768f;
@@ -28,18 +24,8 @@ public class ActionParticle : ActionBase
 	public override void StartAction()
 	{
 		base.StartAction();
-		m_StartTime = Time.time;
 		m_Emitter.transform.localPosition = m_Center;
 		m_Emitter.particleEmitter.emit = true;
-	}
-
-	public override bool DoAction()
-	{
-		if (!m_IsStarted)
-		{
-			StartAction();
-		}
-		return Time.time < m_StartTime + m_HowLong;
 	}
 
 	public override void EndAction()

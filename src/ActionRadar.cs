@@ -5,7 +5,7 @@ using UnityEngine;
 /// RADAR_LENGTH seconds from its start. Drawn from the time alone, so OnGUI shows it even when
 /// nobody steps it.
 /// </summary>
-public class ActionRadar : ActionBase
+public class ActionRadar : ActionWait
 {
 	/// <summary> Seconds the wave lasts. </summary>
 	const float RADAR_LENGTH = 1.5f;
@@ -15,11 +15,10 @@ public class ActionRadar : ActionBase
 
 	private Vector2 m_Center;
 
-	private float m_StartTime;
-
 	private Texture2D m_Tex;
 
 	public ActionRadar()
+		: base(RADAR_LENGTH)
 	{
 	}
 
@@ -31,25 +30,15 @@ public class ActionRadar : ActionBase
 	public override void StartAction()
 	{
 		base.StartAction();
-		m_StartTime = Time.time;
 		if (m_Tex == null)
 		{
 			m_Tex = (Texture2D)Resources.Load("Images/Fx/Radar");
 		}
 	}
 
-	public override bool DoAction()
-	{
-		if (!m_IsStarted)
-		{
-			StartAction();
-		}
-		return Time.time < m_StartTime + RADAR_LENGTH;
-	}
-
 	public override bool OnGUI()
 	{
-		float t = (Time.time - m_StartTime) / RADAR_LENGTH;
+		float t = Progress();
 		if (!m_IsStarted || t >= 1f)
 		{
 			return false;

@@ -40,14 +40,6 @@ public class ActionShowText : ActionWait
 	}
 
 	/// <summary>
-	/// Part of the duration gone, 0 at the start and 1 at the end.
-	/// </summary>
-	private float Progress()
-	{
-		return m_WaitLength > 0f ? Mathf.Clamp01((Time.time - m_StartTime) / m_WaitLength) : 1f;
-	}
-
-	/// <summary>
 	/// Where the text is now (top left, layout coordinates).
 	/// </summary>
 	private Vector2 GetPos()

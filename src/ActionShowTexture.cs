@@ -41,7 +41,7 @@ public class ActionShowTexture : ActionWait
 		Vector2 Where = m_Pos;
 		if (m_HasStartingPos)
 		{
-			float t = m_WaitLength > 0f ? (Time.time - m_StartTime) / m_WaitLength : 1f;
+			float t = Progress();
 			Where.x = Mathf.Lerp(m_StartingPos.x, m_Pos.x, t);
 			Where.y = Mathf.Lerp(m_StartingPos.y, m_Pos.y, t);
 		}

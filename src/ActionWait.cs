@@ -28,4 +28,12 @@ public class ActionWait : ActionBase
 		}
 		return Time.time < m_StartTime + m_WaitLength;
 	}
+
+	/// <summary>
+	/// Part of the wait gone, 0 at the start and 1 at the end.
+	/// </summary>
+	protected float Progress()
+	{
+		return m_WaitLength > 0f ? Mathf.Clamp01((Time.time - m_StartTime) / m_WaitLength) : 1f;
+	}
 }

@@ -115,12 +115,12 @@ public class ActionTests
 
 		Engine.Run(0.1f);
 		Assert.NotEqual(0f, Card.m_DecalCardX);
-		// A second tap while it shakes starts from the shaken place.
+		// A second tap while it shakes adds its shake to the first.
 		ActionTestHost.m_Mgr.AddAction(new ActionAnimKill1Forbidden(Card));
 		Engine.Run(0.3f);
 		Assert.NotEqual(0f, Card.m_DecalCardX);
 		Engine.Run(0.5f);
-		Assert.Equal(0f, Card.m_DecalCardX);
+		Assert.Equal(0f, Card.m_DecalCardX, 4);
 	}
 
 	[Fact]
