@@ -13,25 +13,21 @@ public static class GOMusicMgr
 	static GameObject m_GO;
 	static AudioSource m_Music;
 	static AudioSource m_Effects;
-	/// <summary> Volume asked for the current music, before the setting. </summary>
-	static float m_MusicAskedVol = 1f;
 
 	public static void AddMusicVol(float _Add)
 	{
-		m_MusicVol = Clamp01(m_MusicVol + _Add);
-		if (m_Music != null) m_Music.volume = m_MusicAskedVol * m_MusicVol;
+		m_MusicVol = Mathf.Clamp01(m_MusicVol + _Add);
 	}
 
 	public static void AddSoundEffectVol(float _Add)
 	{
-		m_SoundEffectVol = Clamp01(m_SoundEffectVol + _Add);
+		m_SoundEffectVol = Mathf.Clamp01(m_SoundEffectVol + _Add);
 	}
 
 	/// <summary> Loops _Clip as the only music (kept playing when it is already the music). </summary>
 	public static void PlayMusic(AudioClip _Clip, float _Vol)
 	{
 		Create();
-		m_MusicAskedVol = _Vol;
 		m_Music.volume = _Vol * m_MusicVol;
 		if (_Clip != null && m_Music.clip != null && m_Music.clip.name == _Clip.name) return;
 		m_Music.Stop();
@@ -51,11 +47,6 @@ public static class GOMusicMgr
 		if (_Clip == null) return;
 		Create();
 		m_Effects.PlayOneShot(_Clip, _Vol * m_SoundEffectVol);
-	}
-
-	static float Clamp01(float _V)
-	{
-		return _V < 0f ? 0f : (_V > 1f ? 1f : _V);
 	}
 
 	static void Create()

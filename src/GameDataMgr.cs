@@ -4,37 +4,12 @@ using UnityEngine;
 
 /// <summary>
 /// Level designs by key: "Play" (the default) and "Practice" (while PrefMgr.IsPracticeAvailable()),
-/// each read on first use from Resources "LevelDesigns/&lt;key&gt;" (JSON).
+/// each read from Resources "LevelDesigns/&lt;key&gt;" (JSON).
 /// </summary>
 public class GameDataMgr
 {
 	const string PLAY = "Play";
 	const string PRACTICE = "Practice";
-
-	/// <summary> One level design: its key and its data, read on first use. </summary>
-	public class LevelDesignLoader
-	{
-		public readonly string m_Key;
-		Dictionary<string, object> m_Data;
-		bool m_Loaded;
-
-		public LevelDesignLoader(string _Key)
-		{
-			m_Key = _Key;
-		}
-
-		/// <summary> The parsed level data, or null when the resource is missing. </summary>
-		public Dictionary<string, object> GetData()
-		{
-			if (!m_Loaded)
-			{
-				m_Loaded = true;
-				TextAsset asset = Resources.Load("LevelDesigns/" + m_Key) as TextAsset;
-				if (asset != null) m_Data = Json.Deserialize(asset.text) as Dictionary<string, object>;
-			}
-			return m_Data;
-		}
-	}
 
 	static GameDataMgr m_Instance;
 
@@ -52,7 +27,6 @@ public class GameDataMgr
 	}
 
 	string m_SelectedKey = PLAY;
-	Dictionary<string, LevelDesignLoader> m_Loaders = new Dictionary<string, LevelDesignLoader>();
 
 	public List<string> GetLevelDesignLoadersKeys()
 	{
@@ -67,16 +41,11 @@ public class GameDataMgr
 		return m_SelectedKey;
 	}
 
-	/// <summary> The selected design's loader (what the chapter book reads). </summary>
-	public LevelDesignLoader SelectedLevelDesignLoader()
+	/// <summary> The selected design's level data (what the chapter book reads). </summary>
+	public Dictionary<string, object> SelectedLevelDesignData()
 	{
-		LevelDesignLoader loader;
-		if (!m_Loaders.TryGetValue(m_SelectedKey, out loader))
-		{
-			loader = new LevelDesignLoader(m_SelectedKey);
-			m_Loaders[m_SelectedKey] = loader;
-		}
-		return loader;
+		TextAsset asset = (TextAsset)Resources.Load("LevelDesigns/" + m_SelectedKey);
+		return Json.Deserialize(asset.text) as Dictionary<string, object>;
 	}
 
 	/// <summary> Selects _Key when it is a known design, else the default. </summary>

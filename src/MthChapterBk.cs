@@ -14,7 +14,7 @@ public static class MthChapterBk
 	public static void Start()
 	{
 		m_LChapterPto.Clear();
-		Dictionary<string, object> data = GameDataMgr.Instance.SelectedLevelDesignLoader().GetData();
+		Dictionary<string, object> data = GameDataMgr.Instance.SelectedLevelDesignData();
 		foreach (object chapter in (List<object>)data["Chapters"])
 		{
 			Dictionary<string, object> c = (Dictionary<string, object>)chapter;

@@ -10,9 +10,6 @@ public static class PlPlayerMgr
 	/// <summary> Slot of the current player. </summary>
 	static int m_CurrentSlot;
 
-	static Texture2D m_AvatarTex;
-	static int m_AvatarTexNum = -1;
-
 	/// <summary> Loads the selected slot's player when none is loaded. </summary>
 	public static void Start()
 	{
@@ -50,13 +47,7 @@ public static class PlPlayerMgr
 	/// <summary> The selected slot's drawing, Resources "Images/Avatars/avatar&lt;n&gt;". </summary>
 	public static Texture2D GetCurrentAvatarTex()
 	{
-		int num = PrefMgr.m_ASlotAvatarTexNum[PrefMgr.m_SlotSelected];
-		if (num != m_AvatarTexNum)
-		{
-			m_AvatarTexNum = num;
-			m_AvatarTex = Resources.Load("Images/Avatars/avatar" + num) as Texture2D;
-		}
-		return m_AvatarTex;
+		return Resources.Load("Images/Avatars/avatar" + PrefMgr.m_ASlotAvatarTexNum[PrefMgr.m_SlotSelected]) as Texture2D;
 	}
 
 	static string SlotName(int _Slot)

@@ -82,7 +82,7 @@ public class ScMenuProfile2 : ScBase
 	/// </summary>
 	public class MenuText
 	{
-		public string m_Text = string.Empty;
+		string m_Text = string.Empty;
 		/// <summary> Text key of why the last name was refused, null when none was. </summary>
 		string m_Refused;
 

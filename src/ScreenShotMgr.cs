@@ -122,14 +122,14 @@ public class ScreenShotMgr : MonoBehaviour {
                     m_StateProfile = (StateProfile)(((int)m_StateProfile) + 1);
                     break;
                 case StateProfile.ScProfile2_ChooseDrawing:
+                    m_StateProfile = (StateProfile)(((int)m_StateProfile) + 1);
+                    break;
+                case StateProfile.ScProfile2_ChooseName:
                     // Uses the slot set to 1 in the earlier ChooseDrawingWait step.
                     ScMenuProfile2.m_Inst.m_MenuText.Start( ScMenuProfile2.m_Inst.m_AAvatarSlot[
                             PrefMgr.m_SlotSelected
                             ].m_Name);
                     ScMenuProfile2.m_WhichMenu = ScMenuProfile2.State.EditName;
-                    m_StateProfile = (StateProfile)(((int)m_StateProfile) + 1);
-                    break;
-                case StateProfile.ScProfile2_ChooseName:
                     // Reset so the profile sequence would start from the top for the next
                     // language.
                     m_StateProfile = StateProfile.ScProfile2;

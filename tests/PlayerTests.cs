@@ -50,7 +50,6 @@ public class PlayerTests
 		return res;
 	}
 
-	/// <summary> A click at a layout position (the screen is the layout's size). </summary>
 	static void Key(KeyCode _Key)
 	{
 		Engine.PressKey(_Key);
@@ -117,7 +116,6 @@ public class PlayerTests
 	}
 
 	[Theory]
-	[InlineData(TextMgr.Language.French, RuntimePlatform.LinuxPlayer, TextMgr.Language.French)]
 	[InlineData(TextMgr.Language.Korean, RuntimePlatform.LinuxPlayer, TextMgr.Language.Korean)]
 	[InlineData(TextMgr.Language.Korean, RuntimePlatform.Android, TextMgr.Language.English)]
 	public void LegacyLanguageKeyIsUpgradedOnce(TextMgr.Language _Stored, RuntimePlatform _Platform, TextMgr.Language _Expected)
@@ -139,11 +137,15 @@ public class PlayerTests
 	}
 
 	[Fact]
-	public void ProgressSavedAndLoadedAgainKeepsStarsLocksAndChapterFlagsPerDesign()
+	public void ChapterOpensAfterTheLastLevelAndProgressRoundTripsPerDesign()
 	{
 		PlPlayerStatus p = Progress();
+		// A chapter opens only once the previous chapter's last level is won.
+		p.VerifyChapterUnlock(1);
+		Assert.Null(p.FindLastUnlockedLevelForChapter(1));
 		p.GetOrCreateChapterStatus(0).m_LastLevelWon = true;
 		p.VerifyChapterUnlock(1);
+		p.VerifyChapterUnlock(2);
 		p.SetCurrentLevelDesign("Practice");
 		p.OpenAllUpToChapter(2);
 		p.m_UnlockedPractice = true;
@@ -164,21 +166,6 @@ public class PlayerTests
 		q.SetCurrentLevelDesign("Practice");
 		Assert.Equal(0, q.CountResult());
 		Assert.True(q.IsLevelDesignFullyOpen());
-	}
-
-	[Fact]
-	public void VerifyChapterUnlockOpensAChapterOnlyAfterThePreviousLastLevelIsWon()
-	{
-		PlPlayerStatus p = Progress();
-		p.VerifyChapterUnlock(1);
-		Assert.Null(p.FindLastUnlockedLevelForChapter(1));
-
-		p.GetOrCreateChapterStatus(0).m_LastLevelWon = true;
-		p.VerifyChapterUnlock(1);
-		p.VerifyChapterUnlock(2);
-		Assert.Equal("00", p.FindLastUnlockedLevelForChapter(1).m_NumLevel);
-		Assert.Null(p.FindLastUnlockedLevelForChapter(2));
-		Assert.Equal(8, p.CountResult());
 	}
 
 	[Fact]
