@@ -8,8 +8,8 @@ using UnityEngine;
 /// </summary>
 public static class SceneTable
 {
-	/// <summary>Scene -> script class name (null: the scene has no script in this code).</summary>
-	public static readonly Dictionary<string, string> m_Scripts = new Dictionary<string, string>();
+	/// <summary>Scene -> script class name.</summary>
+	private static readonly Dictionary<string, string> m_Scripts = new Dictionary<string, string>();
 
 	static SceneTable()
 	{
@@ -25,20 +25,17 @@ public static class SceneTable
 		m_Scripts["ScSlideShow"] = "ScSlideShow";
 		m_Scripts["ScGameExpired"] = "ScGameExpired";
 		m_Scripts["ScProfile2"] = "ScMenuProfile2";
-		m_Scripts["ScOption"] = null;
-		m_Scripts["ScProfileSelect"] = null;
-		m_Scripts["ScHallOfFame"] = null;
 	}
 
 	/// <summary>
 	/// The scripts of a scene; ScVictoryN sets ScWin1.m_NumChapter = N before Awake and places its
 	/// dragon.
 	/// </summary>
-	public static IList<Engine.SceneScript> Get(string _Scene)
+	private static IList<Engine.SceneScript> Get(string _Scene)
 	{
 		List<Engine.SceneScript> res = new List<Engine.SceneScript>();
 		string typeName;
-		if (_Scene != null && m_Scripts.TryGetValue(_Scene, out typeName) && typeName != null)
+		if (_Scene != null && m_Scripts.TryGetValue(_Scene, out typeName))
 		{
 			System.Action<MonoBehaviour> init = null;
 			if (_Scene.StartsWith("ScVictory"))

@@ -87,12 +87,10 @@ namespace PreviewLabs
 		/// <summary> Writes every value to the file. </summary>
 		public static void Save()
 		{
-			string path = FilePath();
-			Directory.CreateDirectory(Path.GetDirectoryName(path));
 			JsonSerializerOptions options = new JsonSerializerOptions();
 			options.Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping;
 			options.WriteIndented = true;
-			File.WriteAllText(path, JsonSerializer.Serialize(Values(), options));
+			File.WriteAllText(FilePath(), JsonSerializer.Serialize(Values(), options));
 		}
 	}
 }

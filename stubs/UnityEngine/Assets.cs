@@ -96,9 +96,8 @@ namespace UnityEngine
 			return res;
 		}
 
-		public static AsyncOperation UnloadUnusedAssets()
+		public static void UnloadUnusedAssets()
 		{
-			return new AsyncOperation();
 		}
 
 		private static int BigInt(byte[] _B, int _At)

@@ -68,7 +68,6 @@ namespace UnityEngine
 		private static List<Coroutine> s_Coroutines = new List<Coroutine>();
 		private static List<string> s_Events = new List<string>();
 		private static Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
-		private static Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
 		private static int s_Frame, s_Placeholders;
 		private static bool s_NextHeld;
 		private static Vector3 s_NextPos;
@@ -84,7 +83,6 @@ namespace UnityEngine
 		}
 
 		public static void SetPlatform(RuntimePlatform _Platform) { Application.s_Platform = _Platform; }
-		public static void SetLanguage(SystemLanguage _Language) { Application.s_Language = _Language; }
 		public static void SetDataPath(string _Dir) { Application.s_DataPath = _Dir; }
 
 		/// <summary>
@@ -184,7 +182,7 @@ namespace UnityEngine
 			Time.s_Time = s_Frame * Step;
 
 			// Each part runs only while no scene load has cut the frame short.
-			bool whole = Phase("Start") && Phase("FixedUpdate") && Phase("Update") && RunCoroutines()
+			_ = Phase("Start") && Phase("FixedUpdate") && Phase("Update") && RunCoroutines()
 				&& Phase("OnGUI", EventType.Layout) && Phase("OnGUI", EventType.Repaint);
 			Event.s_Current.type = EventType.Layout;
 			s_Frame++;
@@ -320,34 +318,20 @@ namespace UnityEngine
 			return ph;
 		}
 
+		/// <summary>
+		/// The component class of that name in the loaded code (the game's, the tests', the engine's).
+		/// </summary>
 		internal static Type FindComponentType(string _Name)
 		{
-			Type res;
-			if (s_Types.TryGetValue(_Name, out res))
-			{
-				return res;
-			}
-			List<Assembly> asms = new List<Assembly>();
-			try
-			{
-				asms.Add(Assembly.Load("Game"));
-			}
-			catch (Exception)
-			{
-			}
-			asms.Add(typeof(Component).Assembly);
-			asms.AddRange(AppDomain.CurrentDomain.GetAssemblies());
-			foreach (Assembly a in asms)
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
 				Type t = a.GetType(_Name) ?? a.GetType("UnityEngine." + _Name);
-				if (t != null && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
+				if (t != null && typeof(Component).IsAssignableFrom(t))
 				{
-					res = t;
-					break;
+					return t;
 				}
 			}
-			s_Types[_Name] = res;
-			return res;
+			return null;
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour _Owner, IEnumerator _Routine)
@@ -467,7 +451,7 @@ namespace UnityEngine
 			foreach (Coroutine c in s_Coroutines.ToArray())
 			{
 				GameObject go = c.m_Owner.m_GameObject;
-				if (c.m_Done || go == null || !go.m_Alive)
+				if (c.m_Done || !go.m_Alive)
 				{
 					c.m_Done = true;
 					continue;

@@ -6,17 +6,17 @@ namespace UnityEngine
 {
 	public enum EventType
 	{
-		MouseDown, MouseUp, MouseDrag, KeyDown, KeyUp, Repaint, Layout, Used
+		Layout, Repaint
 	}
 
 	public enum TextAnchor
 	{
-		UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
+		UpperLeft, UpperCenter, MiddleLeft, MiddleCenter
 	}
 
 	public enum ScaleMode
 	{
-		StretchToFill, ScaleAndCrop, ScaleToFit
+		ScaleToFit
 	}
 
 	/// <summary>
@@ -36,8 +36,6 @@ namespace UnityEngine
 	public class Font : Object
 	{
 		public int fontSize { get; set; }
-
-		public Font() { }
 
 		public Font(string _Name)
 		{
@@ -65,7 +63,7 @@ namespace UnityEngine
 	/// </summary>
 	public class GUIStyle
 	{
-		public const int DefaultFontSize = 16;
+		private const int DefaultFontSize = 16;
 
 		public int fontSize { get; set; }
 		public Font font { get; set; }

@@ -44,7 +44,6 @@ namespace UnityEngine
 		}
 
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 
 		public static Vector3 operator +(Vector3 _A, Vector3 _B) { return new Vector3(_A.x + _B.x, _A.y + _B.y, _A.z + _B.z); }
 		public static Vector3 operator -(Vector3 _A, Vector3 _B) { return new Vector3(_A.x - _B.x, _A.y - _B.y, _A.z - _B.z); }
@@ -106,13 +105,11 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// Rotation; only the identity is used.
+	/// Rotation; only the identity is passed, and nothing turns.
 	/// </summary>
 	public struct Quaternion
 	{
-		public float x, y, z, w;
-
-		public static Quaternion identity { get { Quaternion q; q.x = 0; q.y = 0; q.z = 0; q.w = 1; return q; } }
+		public static Quaternion identity { get { return new Quaternion(); } }
 	}
 
 	/// <summary>
@@ -132,8 +129,7 @@ namespace UnityEngine
 		public static int RoundToInt(float _F) { return (int)Math.Round(_F, MidpointRounding.ToEven); }
 		public static int Max(int _A, int _B) { return Math.Max(_A, _B); }
 		public static float Max(float _A, float _B) { return Math.Max(_A, _B); }
-		public static float Clamp(float _F, float _Min, float _Max) { return _F < _Min ? _Min : (_F > _Max ? _Max : _F); }
-		public static float Clamp01(float _F) { return Clamp(_F, 0, 1); }
+		public static float Clamp01(float _F) { return _F < 0 ? 0 : (_F > 1 ? 1 : _F); }
 		public static float Lerp(float _A, float _B, float _T) { return _A + (_B - _A) * Clamp01(_T); }
 	}
 
@@ -146,7 +142,5 @@ namespace UnityEngine
 
 		/// <summary>Float in [min, max].</summary>
 		public static float Range(float _Min, float _Max) { return _Min + (float)s_Rnd.NextDouble() * (_Max - _Min); }
-
-		/// <summary>Int in [min, max).</summary>
 	}
 }

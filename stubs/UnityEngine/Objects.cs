@@ -23,22 +23,7 @@ namespace UnityEngine
 		/// </summary>
 		public static Object Instantiate(Object _Original, Vector3 _Position, Quaternion _Rotation)
 		{
-			Object copy = Instantiate(_Original);
-			GameObject go = copy as GameObject;
-			if (go != null)
-			{
-				go.transform.localPosition = _Position;
-			}
-			return copy;
-		}
-
-		public static Object Instantiate(Object _Original)
-		{
-			GameObject src = _Original as GameObject;
-			if (src == null)
-			{
-				return (Object)_Original.MemberwiseClone();
-			}
+			GameObject src = (GameObject)_Original;
 			GameObject go = new GameObject(src.name + "(Clone)");
 			foreach (Component c in src.m_Components)
 			{
@@ -53,24 +38,19 @@ namespace UnityEngine
 					go.m_Components.Add(copy);
 				}
 			}
+			go.transform.localPosition = _Position;
 			return go;
 		}
 
 		/// <summary>
-		/// Removes a game object (OnDestroy runs) or a component from its object.
+		/// Removes a game object (OnDestroy runs); an asset needs nothing freed.
 		/// </summary>
 		public static void Destroy(Object _Obj)
 		{
 			GameObject go = _Obj as GameObject;
-			Component c = _Obj as Component;
 			if (go != null)
 			{
 				Engine.DestroyObject(go);
-			}
-			else if (c != null && c.m_GameObject != null)
-			{
-				Engine.CallMessage(c, "OnDestroy");
-				c.m_GameObject.m_Components.Remove(c);
 			}
 		}
 
@@ -79,18 +59,8 @@ namespace UnityEngine
 		/// </summary>
 		public static void DontDestroyOnLoad(Object _Obj)
 		{
-			GameObject go = _Obj as GameObject;
-			if (go == null && _Obj is Component)
-			{
-				go = ((Component)_Obj).gameObject;
-			}
-			if (go != null)
-			{
-				go.m_KeepOnLoad = true;
-			}
+			((GameObject)_Obj).m_KeepOnLoad = true;
 		}
-
-		public override string ToString() { return name; }
 	}
 
 	/// <summary>
@@ -115,14 +85,13 @@ namespace UnityEngine
 		}
 
 		public bool active { get { return m_Active; } set { m_Active = value; } }
-		public bool activeSelf { get { return m_Active; } }
 
 		public Transform transform { get { return GetComponent<Transform>(); } }
 		public GUITexture guiTexture { get { return GetComponent<GUITexture>(); } }
 		public GUIText guiText { get { return GetComponent<GUIText>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
-		public T GetComponent<T>() where T : Component
+		private T GetComponent<T>() where T : Component
 		{
 			foreach (Component c in m_Components)
 			{
@@ -136,7 +105,7 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component
 		{
-			return (T)AddComponent(typeof(T));
+			return (T)Engine.AddComponent(this, typeof(T), null);
 		}
 
 		/// <summary>
@@ -150,12 +119,7 @@ namespace UnityEngine
 				Debug.LogError("AddComponent: no component class named " + _ClassName);
 				return null;
 			}
-			return AddComponent(t);
-		}
-
-		public Component AddComponent(Type _Type)
-		{
-			return Engine.AddComponent(this, _Type, null);
+			return Engine.AddComponent(this, t, null);
 		}
 
 		/// <summary>
@@ -175,8 +139,8 @@ namespace UnityEngine
 		internal GameObject m_GameObject;
 
 		public GameObject gameObject { get { return m_GameObject; } }
-		public Transform transform { get { return m_GameObject == null ? null : m_GameObject.transform; } }
-		public GUITexture guiTexture { get { return m_GameObject == null ? null : m_GameObject.guiTexture; } }
+		public Transform transform { get { return m_GameObject.transform; } }
+		public GUITexture guiTexture { get { return m_GameObject.guiTexture; } }
 	}
 
 	/// <summary>
@@ -219,7 +183,7 @@ namespace UnityEngine
 
 		public Transform()
 		{
-			localScale = Vector3.one;
+			localScale = new Vector3(1, 1, 1);
 		}
 
 		internal void CopyFrom(Transform _Other)
@@ -231,14 +195,23 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// A screen-space element (old GUI layer).
+	/// A texture drawn in screen pixels at pixelInset (origin bottom left, y up).
 	/// </summary>
-	public class GUIElement : Behaviour
+	public sealed class GUITexture : Behaviour
 	{
+		public Color color { get; set; }
+		public Rect pixelInset { get; set; }
+		public Texture texture { get; set; }
+
+		public GUITexture()
+		{
+			color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+		}
+
 		/// <summary>
 		/// Screen rect in pixels, origin bottom left (y up).
 		/// </summary>
-		public virtual Rect GetScreenRect() { return new Rect(); }
+		public Rect GetScreenRect() { return pixelInset; }
 
 		/// <summary>
 		/// Whether a screen point (y up) is inside.
@@ -250,26 +223,9 @@ namespace UnityEngine
 	}
 
 	/// <summary>
-	/// A texture drawn in screen pixels at pixelInset (origin bottom left, y up).
-	/// </summary>
-	public sealed class GUITexture : GUIElement
-	{
-		public Color color { get; set; }
-		public Rect pixelInset { get; set; }
-		public Texture texture { get; set; }
-
-		public GUITexture()
-		{
-			color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
-		}
-
-		public override Rect GetScreenRect() { return pixelInset; }
-	}
-
-	/// <summary>
 	/// A text on screen (old GUI layer).
 	/// </summary>
-	public sealed class GUIText : GUIElement
+	public sealed class GUIText : Behaviour
 	{
 		public string text { get; set; }
 	}
@@ -290,7 +246,6 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public float volume { get; set; }
 		public bool loop { get; set; }
-		public bool isPlaying { get; private set; }
 
 		public AudioSource()
 		{
@@ -301,14 +256,12 @@ namespace UnityEngine
 		{
 			if (clip != null)
 			{
-				isPlaying = loop;
 				Engine.Record("sound " + clip.name + " vol " + Engine.Num(volume) + (loop ? " loop" : ""));
 			}
 		}
 
 		public void Stop()
 		{
-			isPlaying = false;
 		}
 
 		public void PlayOneShot(AudioClip _Clip, float _VolumeScale)
@@ -352,7 +305,5 @@ namespace UnityEngine
 	/// </summary>
 	public class AsyncOperation
 	{
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1; } }
 	}
 }

@@ -8,25 +8,18 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None, Backspace, Tab, Return, Escape, Space, Delete,
-		UpArrow, DownArrow, RightArrow, LeftArrow,
-		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		F1, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12
+		None, Backspace, Return, Escape
 	}
 
 	public enum RuntimePlatform
 	{
-		OSXEditor, OSXPlayer, WindowsPlayer, OSXWebPlayer, OSXDashboardPlayer, WindowsWebPlayer, WiiPlayer,
-		WindowsEditor, IPhonePlayer, PS3, XBOX360, Android, NaCl, LinuxPlayer, FlashPlayer
+		OSXEditor, OSXPlayer, WindowsPlayer, WiiPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer
 	}
 
 	public enum SystemLanguage
 	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English,
-		Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian,
-		Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian,
-		SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown
+		Basque, Chinese, Czech, Danish, Dutch, English, Estonian, Finnish, French, German, Hungarian, Japanese,
+		Korean, Lithuanian, Norwegian, Portuguese, Russian, Spanish, Swedish, Turkish
 	}
 
 	/// <summary>
@@ -74,13 +67,12 @@ namespace UnityEngine
 	public class Application
 	{
 		internal static RuntimePlatform s_Platform = RuntimePlatform.LinuxPlayer;
-		internal static SystemLanguage s_Language = SystemLanguage.English;
 		internal static string s_DataPath;
 
 		public static RuntimePlatform platform { get { return s_Platform; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isWebPlayer { get { return false; } }
-		public static SystemLanguage systemLanguage { get { return s_Language; } }
+		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 
 		public static string persistentDataPath
 		{
