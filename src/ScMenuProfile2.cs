@@ -14,13 +14,12 @@ public class ScMenuProfile2 : ScBase
 	}
 
 	/// <summary>
-	/// A player slot: its name, its drawing and the stars of its progress.
+	/// A player slot: its name and its drawing.
 	/// </summary>
 	public class AvatarSlot
 	{
 		public int m_Slot;
 		public string m_Name;
-		public int m_NbStar;
 		public Texture2D m_TexFrame;
 
 		public bool IsEmpty()
@@ -114,18 +113,12 @@ public class ScMenuProfile2 : ScBase
 			}
 		}
 
-		/// <summary>
-		/// An empty name, or one another slot has (progress is saved under the name), is refused.
-		/// </summary>
+		/// <summary> An empty name is refused. </summary>
 		void Confirm()
 		{
 			string name = m_Text.Trim();
 			int slot = PrefMgr.m_SlotSelected;
 			m_Refused = name.Length == 0 ? "Profile.NameEmpty" : null;
-			for (int i = 0; i < PrefMgr.m_ASlotAvatarName.Length; ++i)
-			{
-				if (i != slot && name.Length > 0 && name == PrefMgr.m_ASlotAvatarName[i]) m_Refused = "Profile.NameUsed";
-			}
 			if (m_Refused != null)
 			{
 				GOMusicMgr.PlayClip2D("Sons/locked_chapter_or_level/locked_chapter3");
@@ -173,7 +166,6 @@ public class ScMenuProfile2 : ScBase
 	Texture2D m_TexSlotSelected;
 	Texture2D m_TexSlotEdit;
 	Texture2D m_TexButton;
-	Texture2D m_TexEtoile;
 	/// <summary> Text keys of the buttons shown under the slots. </summary>
 	string[] m_AButton = new string[0];
 
@@ -189,7 +181,6 @@ public class ScMenuProfile2 : ScBase
 		m_TexSlotSelected = (Texture2D)Resources.Load("Images/Profile/SlotSelected");
 		m_TexSlotEdit = (Texture2D)Resources.Load("Images/Profile/SlotEdit");
 		m_TexButton = (Texture2D)Resources.Load("Images/Profile/Button");
-		m_TexEtoile = (Texture2D)Resources.Load("Images/Fx/Etoiles/Etoile");
 		for (int i = 0; i < m_AAvatarSlot.Length; ++i)
 		{
 			m_AAvatarSlot[i] = new AvatarSlot();
@@ -205,14 +196,6 @@ public class ScMenuProfile2 : ScBase
 		foreach (AvatarSlot slot in m_AAvatarSlot)
 		{
 			slot.m_Name = PrefMgr.m_ASlotAvatarName[slot.m_Slot];
-			slot.m_NbStar = 0;
-			if (!slot.IsEmpty())
-			{
-				PlPlayerStatus status = new PlPlayerStatus();
-				status.Load(slot.m_Name);
-				status.SetCurrentLevelDesign(PrefMgr.GetSelectedLevelDesignLoaderKey());
-				slot.m_NbStar = status.CountResult();
-			}
 		}
 		UpdateButtonSelect();
 		SetTexturesSelect();
@@ -365,7 +348,7 @@ public class ScMenuProfile2 : ScBase
 		}
 	}
 
-	/// <summary> Frame, drawing, name (or "new") and stars of a slot; the edited slot shows its drawing. </summary>
+	/// <summary> Frame, drawing and name (or "new") of a slot; the edited slot shows its drawing. </summary>
 	void DrawSlot(AvatarSlot _Slot)
 	{
 		Rect r = _Slot.GetRect();
@@ -382,11 +365,6 @@ public class ScMenuProfile2 : ScBase
 		if (!_Slot.IsEmpty())
 		{
 			FontMgr.GUILabelCenteredInRect(GUIUtil.AdaptToScreenR(rName), _Slot.m_Name, FontMgr.Type.Title, 2, false);
-			Rect rStar = new Rect(r.x + r.width / 2 - 40, rName.y + rName.height + 4, 32, 32);
-			GUI.DrawTexture(GUIUtil.AdaptToScreenR(rStar), m_TexEtoile);
-			rStar.x += 36;
-			rStar.width = 60;
-			FontMgr.GUILabelCenteredInRect(GUIUtil.AdaptToScreenR(rStar), _Slot.m_NbStar.ToString(), FontMgr.Type.Tuto, 2, false);
 		}
 	}
 }

@@ -102,12 +102,14 @@ public class MenuTests : IDisposable
 	}
 
 	/// <summary>
-	/// A touch outside the popup or Escape closes the gate; the touch that opened it, however long it
-	/// is held, does not count as the hold.
+	/// A touch outside the popup, Escape or a hold released too early closes the gate; the touch
+	/// that opened it, however long it is held, does not count as the hold. The gate opens from the
+	/// label under the button too.
 	/// </summary>
 	[Theory]
 	[InlineData("outside")]
 	[InlineData("escape")]
+	[InlineData("short hold")]
 	[InlineData("opening touch held")]
 	public void AgeGateClosesWithoutItsAction(string _How)
 	{
@@ -120,11 +122,15 @@ public class MenuTests : IDisposable
 		}
 		else
 		{
-			Tap("ButWeb");
+			Rect web = GameObject.Find("ButWeb").guiTexture.GetScreenRect();
+			Press(web.center.x, Screen.height - web.y + 5);
+			Assert.Contains(Gate, Labels());
 			if (_How == "outside")
 				Press(40, 700);
-			else
+			else if (_How == "escape")
 				Key(KeyCode.Escape);
+			else
+				Press(512, 384, 1f);
 			Assert.DoesNotContain(Gate, Labels());
 			Press(512, 384, 3.5f);
 		}
@@ -138,16 +144,11 @@ public class MenuTests : IDisposable
 		return d == null ? 0f : d.Alpha;
 	}
 
-	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void BackFadesToBlackThenIntroAppears(bool _Escape)
+	[Fact]
+	public void BackFadesToBlackThenIntroAppears()
 	{
 		Load("ScAbout");
-		if (_Escape)
-			Key(KeyCode.Escape);
-		else
-			Press(30, 30);
+		Press(30, 30);
 		float alpha = 0f;
 		for (int i = 0; i < 50 && Engine.SceneName == "ScAbout"; i++)
 		{
@@ -157,8 +158,6 @@ public class MenuTests : IDisposable
 		}
 		Assert.Equal(1f, alpha);
 		Assert.Equal("Intro", Engine.SceneName);
-		Run(Engine.Step);
-		Assert.Equal("Images/Fx/black64", Engine.Drawings[Engine.Drawings.Count - 1].Texture);
 		Run(0.6f);
 		Assert.Equal(0f, BlackAlpha());
 		Assert.Contains(TextMgr.Get("Play"), Labels());

@@ -1,5 +1,6 @@
 // Preferences, player progress and the profile screen.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -117,9 +118,11 @@ public class PlayerTests
 
 	[Theory]
 	[InlineData(TextMgr.Language.Korean, RuntimePlatform.LinuxPlayer, TextMgr.Language.Korean)]
-	[InlineData(TextMgr.Language.Korean, RuntimePlatform.Android, TextMgr.Language.English)]
+	[InlineData(TextMgr.Language.Korean, RuntimePlatform.Android, TextMgr.Language.French)]
 	public void LegacyLanguageKeyIsUpgradedOnce(TextMgr.Language _Stored, RuntimePlatform _Platform, TextMgr.Language _Expected)
 	{
+		// On Android the machine's language (here French) replaces the stored one.
+		CultureInfo.CurrentUICulture = new CultureInfo("fr-FR");
 		Engine.SetPlatform(_Platform);
 		PlayerPrefs.SetInt("Language", (int)_Stored);
 		PrefMgr.SavePrefs();
@@ -134,6 +137,7 @@ public class PlayerTests
 		PrefMgr.SetCurrentLanguage(TextMgr.Language.English);
 		PrefMgr.SavePrefs();
 		Engine.SetPlatform(RuntimePlatform.LinuxPlayer);
+		CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
 	}
 
 	[Fact]
@@ -227,10 +231,7 @@ public class PlayerTests
 		Type("  ");
 		Key(KeyCode.Return);
 		Assert.Contains(TextMgr.Get("Profile.NameEmpty"), Drawn());
-		Type("Joe");
-		Key(KeyCode.Return);
-		Assert.Contains(TextMgr.Get("Profile.NameUsed"), Drawn());
-		Type("\b\b\bAnn");
+		Type("Ann");
 		Key(KeyCode.Return);
 		Assert.Contains("Ann", Drawn());
 		Assert.Equal("Ann", PrefMgr.m_ASlotAvatarName[2]);
@@ -253,12 +254,11 @@ public class PlayerTests
 		p.Save("Ann");
 		StartProfileScreen();
 		Click(396, 262);
-		Assert.Contains("8", Drawn());
 		Click(512, 625);
 		Type("\b\b\bBob");
 		Key(KeyCode.Return);
 		Assert.Equal("Bob", PrefMgr.m_ASlotAvatarName[1]);
-		Assert.Contains("8", Drawn());
+		Assert.True(PlayerPrefs.HasKey("PlayerStatus_Bob"));
 		Assert.False(PlayerPrefs.HasKey("PlayerStatus_Ann"));
 
 		Click(752, 625);

@@ -59,15 +59,6 @@ public class TitleScreenTests
 		return labels;
 	}
 
-	/// <summary> Button 0 held at a GUI position (y down) for the given seconds, then released. </summary>
-	static void Hold(float _X, float _Y, float _Seconds)
-	{
-		Engine.SetMouse(_X, UnityEngine.Screen.height - _Y, true);
-		Engine.Run(_Seconds);
-		Engine.SetMouse(_X, UnityEngine.Screen.height - _Y, false);
-		Engine.Frame();
-	}
-
 	[Fact]
 	public void FirstRepaintOfIntroDrawsTheButtonLabels()
 	{
@@ -78,25 +69,5 @@ public class TitleScreenTests
 		{
 			Assert.Contains(TextMgr.Get(key), Labels());
 		}
-	}
-
-	[Fact]
-	public void ParentsPageOpensOnlyAfterTheAgeGateIsHeldThreeSeconds()
-	{
-		StartIntro();
-		Rect web = GameObject.Find("ButWeb").guiTexture.GetScreenRect();
-		// A tap on the label under the button (y up: just below the button's bottom edge).
-		Hold(web.x + web.width / 2, UnityEngine.Screen.height - web.y + 5, 0.02f);
-		Assert.Contains(TextMgr.Get("AgeGate.Content", 3.0f), Labels());
-
-		Hold(512, 384, 1f);
-		Engine.Run(1f);
-		Assert.Equal("Intro", Engine.SceneName);
-		Assert.DoesNotContain(TextMgr.Get("AgeGate.Content", 3.0f), Labels());
-
-		Hold(web.x + web.width / 2, UnityEngine.Screen.height - web.y + 5, 0.02f);
-		Hold(512, 384, 3.5f);
-		Engine.Run(1f);
-		Assert.Equal("ScAbout", Engine.SceneName);
 	}
 }

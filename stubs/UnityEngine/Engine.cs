@@ -167,7 +167,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// One frame. A scene load asked for during it ends it, then the scene loads.
+		/// One frame. A scene load asked for during it happens once the frame has run to its end.
 		/// </summary>
 		public static void Frame()
 		{
@@ -181,9 +181,12 @@ namespace UnityEngine
 			s_NextTyped = "";
 			Time.s_Time = s_Frame * Step;
 
-			// Each part runs only while no scene load has cut the frame short.
-			_ = Phase("Start") && Phase("FixedUpdate") && Phase("Update") && RunCoroutines()
-				&& Phase("OnGUI", EventType.Layout) && Phase("OnGUI", EventType.Repaint);
+			Phase("Start");
+			Phase("FixedUpdate");
+			Phase("Update");
+			RunCoroutines();
+			Phase("OnGUI", EventType.Layout);
+			Phase("OnGUI", EventType.Repaint);
 			Event.s_Current.type = EventType.Layout;
 			s_Frame++;
 			LoadPending();
@@ -395,9 +398,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Sends a message to every enabled script; false when a scene load cut the frame short.
+		/// Sends a message to every enabled script.
 		/// </summary>
-		private static bool Phase(string _Message, EventType _Type = EventType.Layout)
+		private static void Phase(string _Message, EventType _Type = EventType.Layout)
 		{
 			Event.s_Current.type = _Type;
 			if (_Type == EventType.Repaint)
@@ -438,15 +441,10 @@ namespace UnityEngine
 				{
 					b.m_GuiDepth = GUI.depth;
 				}
-				if (m_PendingScene != null)
-				{
-					return false;
-				}
 			}
-			return true;
 		}
 
-		private static bool RunCoroutines()
+		private static void RunCoroutines()
 		{
 			foreach (Coroutine c in s_Coroutines.ToArray())
 			{
@@ -462,13 +460,8 @@ namespace UnityEngine
 				}
 				c.m_WaitFor = null;
 				Advance(c);
-				if (m_PendingScene != null)
-				{
-					break;
-				}
 			}
 			s_Coroutines.RemoveAll(c => c.m_Done);
-			return m_PendingScene == null;
 		}
 
 		/// <summary>
@@ -523,7 +516,6 @@ namespace UnityEngine
 				}
 				SceneName = name;
 				s_Placeholders = 0;
-				m_Drawn.Clear();
 				Record("scene " + name);
 				IList<SceneScript> scripts = SceneTable == null ? null : SceneTable(name);
 				if (scripts != null)

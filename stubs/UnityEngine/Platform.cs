@@ -1,6 +1,7 @@
 // Stand-in for the engine's (UnityEngine) platform services: Input, Time, Screen, Application,
 // Debug and their enums. The host feeds input and reads what was recorded through Engine.
 using System;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 
@@ -72,7 +73,23 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return s_Platform; } }
 		public static bool isEditor { get { return false; } }
 		public static bool isWebPlayer { get { return false; } }
-		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+		/// <summary>
+		/// The process's language (LANG on this machine), by its English name; English when it is
+		/// none of the listed ones.
+		/// </summary>
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				CultureInfo c = CultureInfo.CurrentUICulture;
+				while (!c.IsNeutralCulture && c.Parent != CultureInfo.InvariantCulture)
+				{
+					c = c.Parent;
+				}
+				SystemLanguage res;
+				return Enum.TryParse(c.EnglishName.Split(' ')[0], out res) ? res : SystemLanguage.English;
+			}
+		}
 
 		public static string persistentDataPath
 		{
@@ -88,7 +105,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Loads the scene at the end of the current script call (the rest of the frame is skipped).
+		/// Loads the scene after the current frame has run to its end.
 		/// </summary>
 		public static void LoadLevel(string _Name)
 		{
