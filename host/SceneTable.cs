@@ -3,17 +3,21 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Scene name -> its scripts. Script classes are looked up by name in the game; a missing class
-/// or an unknown scene gives an empty scene.
+/// Scene name -> its scripts and the named objects it does not hold. Script classes are looked up
+/// by name in the game; a missing class or an unknown scene gives an empty scene.
 /// </summary>
 public static class SceneTable
 {
 	/// <summary>Scene -> script class name.</summary>
 	private static readonly Dictionary<string, string> m_Scripts = new Dictionary<string, string>();
 
+	/// <summary>Scene -> names of the objects it does not hold (GameObject.Find gives null).</summary>
+	private static readonly Dictionary<string, string[]> m_Lacks = new Dictionary<string, string[]>();
+
 	static SceneTable()
 	{
 		m_Scripts["Intro"] = "ScIntro";
+		m_Lacks["Intro"] = new string[] { "ButProfile", "ButHallOfFame" };
 		m_Scripts["MathPlay"] = "MainScript";
 		m_Scripts["ScMenuChap"] = "ScMenuChap";
 		for (int n = 1; n <= 5; n++)
@@ -25,11 +29,12 @@ public static class SceneTable
 		m_Scripts["ScSlideShow"] = "ScSlideShow";
 		m_Scripts["ScGameExpired"] = "ScGameExpired";
 		m_Scripts["ScProfile2"] = "ScMenuProfile2";
+		m_Scripts["ScOption"] = "ScOption";
 	}
 
 	/// <summary>
 	/// The scripts of a scene; ScVictoryN sets ScWin1.m_NumChapter = N before Awake and places its
-	/// dragon.
+	/// dragon; the title also holds its firefly.
 	/// </summary>
 	private static IList<Engine.SceneScript> Get(string _Scene)
 	{
@@ -49,6 +54,10 @@ public static class SceneTable
 				};
 			}
 			res.Add(new Engine.SceneScript(typeof(ScBase).Assembly.GetType(typeName), init));
+			if (_Scene == "Intro")
+			{
+				res.Add(new Engine.SceneScript(typeof(ScIntroLuciole), null));
+			}
 		}
 		return res;
 	}
@@ -59,5 +68,6 @@ public static class SceneTable
 	public static void Install()
 	{
 		Engine.SceneTable = Get;
+		Engine.SceneLacks = s => s != null && m_Lacks.ContainsKey(s) ? m_Lacks[s] : null;
 	}
 }

@@ -9,14 +9,18 @@ public static class GOMusicMgr
 {
 	public static float m_MusicVol = 0f;
 	public static float m_SoundEffectVol = 0f;
+	/// <summary> The volume PlayMusic was asked for, before the setting. </summary>
+	static float m_MusicAskedVol;
 
 	static GameObject m_GO;
 	static AudioSource m_Music;
 	static AudioSource m_Effects;
 
+	/// <summary> The music that is playing takes the new volume at once. </summary>
 	public static void AddMusicVol(float _Add)
 	{
 		m_MusicVol = Mathf.Clamp01(m_MusicVol + _Add);
+		if (m_Music != null) m_Music.volume = m_MusicAskedVol * m_MusicVol;
 	}
 
 	public static void AddSoundEffectVol(float _Add)
@@ -28,6 +32,7 @@ public static class GOMusicMgr
 	public static void PlayMusic(AudioClip _Clip, float _Vol)
 	{
 		Create();
+		m_MusicAskedVol = _Vol;
 		m_Music.volume = _Vol * m_MusicVol;
 		if (_Clip != null && m_Music.clip != null && m_Music.clip.name == _Clip.name) return;
 		m_Music.Stop();

@@ -62,8 +62,6 @@ public class MenuTests : IDisposable
 	[Theory]
 	[InlineData("ButPlay", "ScProfile2")]
 	[InlineData("ButOptions", "ScOption")]
-	[InlineData("ButProfile", "ScProfileSelect")]
-	[InlineData("ButHallOfFame", "ScHallOfFame")]
 	public void TitleButtonsLoadTheirScreens(string _Button, string _Scene)
 	{
 		Load("Intro");
@@ -300,7 +298,7 @@ public class MenuTests : IDisposable
 	public void FireflyJittersWithinItsStepInXAndZOnly()
 	{
 		Load("Intro");
-		Transform t = Engine.AddScript("ScIntroLuciole").transform;
+		Transform t = GameObject.Find("ScIntroLuciole").transform;
 		Vector3 last = t.localPosition;
 		for (int i = 0; i < 50; i++)
 		{
@@ -312,5 +310,54 @@ public class MenuTests : IDisposable
 			last = p;
 		}
 		Assert.NotEqual(Vector3.zero, last);
+	}
+
+	/// <summary>
+	/// Each row's tap changes its preference (the music at once, the click at the new volume);
+	/// Back saves them for the next start.
+	/// </summary>
+	[Fact]
+	public void OptionsRowsChangeThePreferencesThatBackSaves()
+	{
+		Load("Intro");
+		Tap("ButOptions");
+		Run(1f);
+		Press(682, 190);
+		Press(682, 290);
+		Press(572, 390);
+		Press(792, 490);
+		Press(682, 590);
+		Assert.Contains("volume Sons/SndLoop_Game_WhilePlaying 0.41", s_Events);
+		Assert.Equal("sound Sons/click_sound vol 0.61", s_Events[s_Events.Count - 1]);
+		Assert.Contains("French", Labels());
+		Key(KeyCode.Escape);
+		Run(1f);
+		Assert.Equal("Intro", Engine.SceneName);
+		PlayerTests.LoadPrefsFromFile();
+		Assert.Equal(TextMgr.Language.French, PrefMgr.GetCurrentLanguage());
+		Assert.False(PrefMgr.GetShowTuto());
+		Assert.Equal(0.41f, GOMusicMgr.m_MusicVol, 3);
+		Assert.Equal(0.61f, GOMusicMgr.m_SoundEffectVol, 3);
+		Assert.Equal(PrefMgr.Screen.Small, PrefMgr.m_Screen);
+		PrefMgr.SetCurrentLanguage(TextMgr.Language.English);
+		PrefMgr.ToggleShowTuto();
+		PrefMgr.NextScreen();
+		GOMusicMgr.m_MusicVol = GOMusicMgr.m_SoundEffectVol = 0.51f;
+	}
+
+	[Fact]
+	public void OptionsPracticeLeadsThroughTheProfilesToThePracticeChapters()
+	{
+		Load("ScOption");
+		Press(682, 690);
+		Run(1f);
+		Assert.Equal("ScProfile2", Engine.SceneName);
+		Press(272, 625);
+		Run(1.5f);
+		Assert.Equal("ScMenuChap", Engine.SceneName);
+		Assert.Equal("Practice", PrefMgr.GetSelectedLevelDesignLoaderKey());
+		Assert.Single(MthChapterBk.m_LChapterPto);
+		Assert.Contains("0/24", Labels());
+		PrefMgr.TogglePlayLevelDesign();
 	}
 }

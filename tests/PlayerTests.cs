@@ -10,7 +10,7 @@ using PlayerPrefs = PreviewLabs.PlayerPrefs;
 public class PlayerTests
 {
 	/// <summary> Preferences read again from the PlayerPrefs file, as at a new start. </summary>
-	static void LoadPrefsFromFile()
+	internal static void LoadPrefsFromFile()
 	{
 		typeof(PlayerPrefs).GetField("m_Values", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		GOMusicMgr.m_MusicVol = GOMusicMgr.m_SoundEffectVol = 0f;

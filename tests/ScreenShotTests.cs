@@ -49,6 +49,7 @@ public class ScreenShotTests
 			files.Sort();
 			Assert.Equal(expected, files);
 			Assert.Contains(TextMgr.Get("Profile.TypeName"), captured["ScProfile2_ChooseName"]);
+			Assert.Contains(TextMgr.Get("Options.Language"), captured["ScOption"]);
 		}
 		finally
 		{

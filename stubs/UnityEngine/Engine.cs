@@ -55,6 +55,9 @@ namespace UnityEngine
 		/// <summary>Scene name -> scripts of that scene (null or empty = empty scene). Set by the host.</summary>
 		public static Func<string, IList<SceneScript>> SceneTable;
 
+		/// <summary>Scene name -> names of objects it does not hold (null = none). Set by the host.</summary>
+		public static Func<string, ICollection<string>> SceneLacks;
+
 		public static string SceneName { get; private set; }
 		public static bool QuitRequested { get; internal set; }
 
@@ -67,6 +70,7 @@ namespace UnityEngine
 		private static List<GameObject> s_Objects = new List<GameObject>();
 		private static List<Coroutine> s_Coroutines = new List<Coroutine>();
 		private static List<string> s_Events = new List<string>();
+		private static ICollection<string> s_Lacks;
 		private static Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
 		private static int s_Frame, s_Placeholders;
 		private static bool s_NextHeld;
@@ -215,6 +219,7 @@ namespace UnityEngine
 			m_Drawn.Clear();
 			m_PendingScene = null;
 			SceneName = null;
+			s_Lacks = null;
 			QuitRequested = false;
 			s_Frame = 0;
 			s_Placeholders = 0;
@@ -301,7 +306,8 @@ namespace UnityEngine
 					inactive = inactive ?? go;
 				}
 			}
-			if (inactive != null)
+			// An object the scene does not hold is not found.
+			if (inactive != null || (s_Lacks != null && s_Lacks.Contains(_Name)))
 			{
 				return inactive;
 			}
@@ -515,6 +521,7 @@ namespace UnityEngine
 					}
 				}
 				SceneName = name;
+				s_Lacks = SceneLacks == null ? null : SceneLacks(name);
 				s_Placeholders = 0;
 				Record("scene " + name);
 				IList<SceneScript> scripts = SceneTable == null ? null : SceneTable(name);

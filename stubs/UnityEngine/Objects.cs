@@ -123,7 +123,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// The live object of that name, or a placeholder standing for the scene's object.
+		/// The live object of that name, or a placeholder standing for the scene's object (null for
+		/// a name the scene does not hold).
 		/// </summary>
 		public static GameObject Find(string _Name)
 		{
@@ -243,25 +244,38 @@ namespace UnityEngine
 	/// </summary>
 	public class AudioSource : Behaviour
 	{
+		private float m_Volume = 1;
+		private bool m_Playing;
+
 		public AudioClip clip { get; set; }
-		public float volume { get; set; }
 		public bool loop { get; set; }
 
-		public AudioSource()
+		/// <summary> A change while a clip plays is recorded. </summary>
+		public float volume
 		{
-			volume = 1;
+			get { return m_Volume; }
+			set
+			{
+				if (m_Playing && value != m_Volume)
+				{
+					Engine.Record("volume " + clip.name + " " + Engine.Num(value));
+				}
+				m_Volume = value;
+			}
 		}
 
 		public void Play()
 		{
 			if (clip != null)
 			{
+				m_Playing = true;
 				Engine.Record("sound " + clip.name + " vol " + Engine.Num(volume) + (loop ? " loop" : ""));
 			}
 		}
 
 		public void Stop()
 		{
+			m_Playing = false;
 		}
 
 		public void PlayOneShot(AudioClip _Clip, float _VolumeScale)
