@@ -179,10 +179,11 @@ public class MthLevelInst
 		MthCardFunc.DoAllSimplification(m_EqtLine.m_LeftSide);
 		MthCardFunc.DoAllSimplification(m_EqtLine.m_RightSide);
 		Layout();
-		if (!m_EqtLineList.IsLastKept())
+		if (!m_EqtLineList.IsLastKept() && !IsWon())
 		{
 			// Rules leave new terms where old ones were and lifted terms may meet or leave their
-			// half: the terms of such a side are put back in a row on its half of the board.
+			// half: the terms of such a side are put back in a row on its half of the board (not
+			// on a won line, whose cards the win animation moves).
 			PlaceInRowIfMeeting(m_EqtLine.m_LeftSide, m_Board.m_RectBoard1);
 			PlaceInRowIfMeeting(m_EqtLine.m_RightSide, m_Board.m_RectBoard2);
 		}

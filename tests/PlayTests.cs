@@ -303,5 +303,7 @@ public class PlayTests
 		Assert.False(Host.m_Running);
 		Assert.Equal(_Line, Main.m_LevelInst.GetEqtLine().ToString());
 		Assert.Contains(Host.m_Seen, delegate(string S) { return S.StartsWith(_Seen); });
+		// The box eats the useless cards in the middle: the won line is not put back in a row.
+		Assert.True(_Which != 3 || Main.m_LevelInst.FindX().m_WhereLocal.center.x == 512);
 	}
 }
