@@ -86,9 +86,6 @@ public class RlRuleDistribute : RlRuleSnapTargetBase
         // Assumes the target card's parent is an Add group; the cast throws if it is not.
         MthCardGroupAdd     mcgaChild   = (MthCardGroupAdd) m_RSTFound.m_AssociatedCard.m_Parent;
 
-        mcgaChild.m_WhereLocal.x = mcgbParent.m_WhereLocal.x;
-        mcgaChild.m_WhereLocal.y = mcgbParent.m_WhereLocal.y;
-
         // The sign has to be read before RemoveChild, since once the card is removed its place in
         // the parent is lost.
         bool        cardIsPositiv   = mcgbParent.CardIsPositiv(m_CardStart);

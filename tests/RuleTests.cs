@@ -44,7 +44,7 @@ public class RuleTests
 		Engine.Run(_Wait);
 	}
 
-	static void Drag(Vector2 _From, Vector2 _To)
+	static void Drag(Vector2 _From, Vector2 _To, float _Wait = 1f)
 	{
 		Mouse(_From, true);
 		for (int i = 1; i <= 5; i++)
@@ -52,7 +52,7 @@ public class RuleTests
 			Mouse(_From + (_To - _From) * (i / 5f), true);
 		}
 		Mouse(_To, false);
-		Engine.Run(1f);
+		Engine.Run(_Wait);
 	}
 
 	static string Line()
@@ -152,8 +152,14 @@ public class RuleTests
 	public void DistributeMultipliesEachTermOfTheBracketByTheDroppedFactor()
 	{
 		Play("10");
-		Drag(In(Term(true, 0), 0).m_WhereGlobal.center, In(In(Term(true, 0), 1), 0).m_WhereGlobal.center);
+		Drag(In(Term(true, 0), 0).m_WhereGlobal.center, In(In(Term(true, 0), 1), 0).m_WhereGlobal.center, 0);
 		Assert.Equal("x*1 + 0*1 = 1/1", Line());
+		// From the drop on, the new terms are drawn on the left half of the board.
+		Rect Half = MthBoard.m_Instance.m_RectBoard1;
+		for (int i = 0; i < 10; i++, Engine.Frame())
+		{
+			Assert.True(Half.Contains(Term(true, 0).m_WhereGlobal.center) && Half.Contains(Term(true, 1).m_WhereGlobal.center));
+		}
 		Undo();
 		Assert.Equal("1*(x + 0) = 1/1", Line());
 	}
