@@ -843,7 +843,7 @@ public class RlRuleDeckToMultOrDiv : RlRuleSnapTargetBase
     {
         if (!m_IsNonAutoFinished && m_DeckCardWantsToGo != null) m_DeckCardWantsToGo.EndAction();
         // Always ends out of guided mode, even when no guided action was running.
-        m_IsNonAutoFinished = false;
+        m_IsNonAutoFinished = true;
         base.Abort();
     }
 }

@@ -203,7 +203,6 @@ public class RlRuleSnapTargetBase : RlRuleBase
 	/// </summary>
 	public virtual void Abort()
 	{
-		m_IsNonAutoFinished = true;
 		StartSnapTarget();
 		RlRuleMgr.m_Inst.SetNonAutoMode(null);
 	}
