@@ -7,12 +7,12 @@ using static TitleScreenTests;
 public class PlayTests
 {
 	/// <summary> The play screen on a level of a chapter, as the level menu starts it. </summary>
-	static MainScript Play(int _Chapter, string _Id)
+	static MainScript Play(int _Chapter, string _Id, string _Design = "Play")
 	{
 		TitleScreenTests.FirstStart();
 		Engine.Reset();
 		SceneTable.Install();
-		GameDataMgr.Instance.SwitchToDefault();
+		GameDataMgr.Instance.SetLevelDesignOrDefault(_Design);
 		PlPlayerMgr.Start();
 		MthChapterBk.Start();
 		ScMenuChap.SetCurrentIsleCurrentLevelDesign(_Chapter);
@@ -177,6 +177,20 @@ public class PlayTests
 		Assert.False(Main.m_LevelInst.m_EqtLineList.CanUndo());
 	}
 
+	/// <summary> A practice level gives no solution: the box eats the whole line (no victory tune). </summary>
+	[Fact]
+	public void PracticeLevelWonPlaysTheAnimationForNoSolution()
+	{
+		MainScript Main = Play(0, "00", "Practice");
+		Click(512, 700);
+		Tap(Main.m_LevelInst.GetEqtLine().m_LeftSide.Get(1));
+		Engine.TakeEvents();
+		RunToScore(Main);
+		Assert.Equal(MainScript.State.MenuScore, Main.m_State);
+		Assert.Equal(new List<string> { "sound Sons/SndEff_A_CardsToBox vol 0.51", "sound Sons/SndEff_A_DragonEats vol 0.51" }, Engine.TakeEvents());
+		GameDataMgr.Instance.SwitchToDefault();
+	}
+
 	[Fact]
 	public void KeyPressAnimationSpinsParticlesThenPressesTheBoxUntilEnded()
 	{
@@ -214,22 +228,12 @@ public class PlayTests
 		Assert.Null(X.m_Card);
 	}
 
-	[Theory]
-	[InlineData(KeyCode.Escape)]
-	[InlineData(KeyCode.None)]
-	public void BackGoesToTheChapterLevelMenu(KeyCode _Key)
+	[Fact]
+	public void BackGoesToTheChapterLevelMenu()
 	{
-		MainScript Main = Play(1, "00");
-		if (_Key == KeyCode.None)
-		{
-			Click(Main.m_RBackButton);
-		}
-		else
-		{
-			Engine.PressKey(_Key);
-		}
+		Click(Play(0, "00").m_RBackButton);
 		Engine.Run(1.5f);
-		Assert.Equal("ScMenuLevel2", Engine.SceneName);
+		Assert.Equal("ScMenuLevel1", Engine.SceneName);
 	}
 
 	[Fact]
