@@ -55,6 +55,7 @@ public class ScreenShotTests
 		{
 			Object.Destroy(ScreenShotMgr.m_GOInst);
 			PrefMgr.SetCurrentLanguage(TextMgr.Language.English);
+			PrefMgr.m_SlotSelected = 0;
 		}
 	}
 }
