@@ -1,5 +1,6 @@
 // The title screen through the engine stand-in, started the way the host starts it.
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -12,11 +13,13 @@ public class TitleScreenTests
 {
 	/// <summary>
 	/// A first start: preferences and progress are kept in a new folder, read by nothing else, and
-	/// no player is loaded yet.
+	/// no player is loaded yet; the machine's language is none the game has (English), whatever
+	/// LANG says.
 	/// </summary>
 	[ModuleInitializer]
 	internal static void FirstStart()
 	{
+		CultureInfo.DefaultThreadCurrentUICulture = CultureInfo.CurrentUICulture = CultureInfo.InvariantCulture;
 		string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Path.GetRandomFileName());
 		Directory.CreateDirectory(dir);
 		Engine.SetDataPath(dir);
