@@ -27,7 +27,7 @@ public class ActionAnimX : ActionCardBase
 	
 	private ActionRadar				m_ActionRadar;
 	
-	private bool					m_ActionRadarIsFinished;
+	private bool					m_ActionRadarIsFinished = true;
 
 	private Vector2					m_ZoomEcrasement = new Vector2(1.2f, 0.75f);
 	
@@ -78,9 +78,8 @@ public class ActionAnimX : ActionCardBase
 		{
 			this.m_ActionParticleWizz = null;
 		}
-		// The radar is stepped only while m_ActionRadarIsFinished is true, and only OnGUI draws it
-		// while that flag is false.
-		if (this.m_ActionRadarIsFinished && this.m_ActionRadar != null)
+		// The radar is stepped and drawn until it finishes.
+		if (!this.m_ActionRadarIsFinished && this.m_ActionRadar != null)
 		{
 			this.m_ActionRadarIsFinished = !this.m_ActionRadar.DoAction();
 		}

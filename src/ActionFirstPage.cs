@@ -98,8 +98,8 @@ public class ActionFirstPage
 		localPosition = this.ThePlaneCache.transform.localScale;
 		localPosition.x *= GUIUtil.GetZoomScreen().x;
 		localPosition.y *= GUIUtil.GetZoomScreen().x;
-		// This scale is computed but never written back to the transform.
 		localPosition.z *= GUIUtil.GetZoomScreen().x;
+		this.ThePlaneCache.transform.localScale = localPosition;
 	}
 	
 	public bool Update()

@@ -262,13 +262,12 @@ public class MainScript : ScBase
     {
         m_MouseUtil.Update();
 
-        HandleGUIButtonClicks();
-
-		// Once a fade-out has started, the scene does no more updates, although button clicks were
-		// already handled above.
+		// Once a fade-out has started, the scene does no more updates, nor button clicks.
 		if (LeavingScene()) {
 			return;
 		}
+
+        HandleGUIButtonClicks();
 		
         if (!m_TutoMgr.IsBlocking())
         {

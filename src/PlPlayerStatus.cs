@@ -62,9 +62,9 @@ public class PlPlayerStatus
 	public void FakeExample(){
 		CloseAllLevelDesigns();
 		GetLevelStatus (0, "00").SetWon(2);
-		GetLevelStatus (0, "01").SetWon(2);
-		GetLevelStatus (0, "10").SetWon (2);
-		GetLevelStatus (0, "11").SetWon (2);
+		GetOrCreateLevelStatus (0, "01").SetWon(2);
+		GetOrCreateLevelStatus (0, "10").SetWon (2);
+		GetOrCreateLevelStatus (0, "11").SetWon (2);
 	}
 	public void CloseAllLevelDesigns(){
 		// Each design is closed by switching the current design, so the caller's selection is
@@ -469,8 +469,7 @@ public class PlPlayerStatus
 	}
 
 	int IntOf(object int32){
-		// A plain unbox cast that works only if the JSON parser yields boxed int; a parser that
-		// returns long for numbers would make this throw.
-		return (int)int32;
+		// The JSON parser may box whole numbers as int or as long.
+		return System.Convert.ToInt32(int32);
 	}
 }

@@ -50,11 +50,7 @@ public class RlRuleDeckToMultOrDiv : RlRuleSnapTargetBase
 
     private ActionCardWantsToGo m_DeckCardWantsToGo;
 
-    /// <summary>
-    /// This starts true and is only set false inside the branch that tests for false, so the
-    /// smoothing step on the dragged card never runs as written.
-    /// </summary>
-    private bool                m_FirstDrawOf_RSTFound = true;
+    private bool                m_FirstDrawOf_RSTFound = false;
 
     public RlRuleDeckToMultOrDiv()
     {
@@ -423,8 +419,8 @@ public class RlRuleDeckToMultOrDiv : RlRuleSnapTargetBase
                 else
                 {
                     // If the last selection is not empty but someone has just moved the EmptyCard,
-                    // we have to change the position in the list.
-                    if (m_LastPosition != rectInter)
+                    // we have to change the position in the list (where a gap matches).
+                    if (rectInter >= 0 && m_LastPosition != rectInter)
                     {
                         // Moves the existing slot to the new gap instead of making another one, so
                         // there is only ever one placeholder in the group.

@@ -194,7 +194,7 @@ public class RlRuleFactorize : RlRuleSnapTargetBase
 		else
 		{
 			m_ParentAdd.RemoveChild(m_CardStart);
-			AddInsideMult.Add((MthCardBase)new MthCardEltNum(1, MthCardPto.CardType.Pokemon));
+			AddInsideMult.Add((MthCardBase)new MthCardEltNum(1, RlRuleMgr.GetPreferedCardType()));
 		}
 
 		if(m_RSTFound.m_AssociatedCard.m_Parent.GetType().Equals(typeof(MthCardGroupMult)))

@@ -67,7 +67,7 @@ public class ScAbout : ScBase
     // Update is called once per frame
     void Update()
     {
-        if (HandleOnScBackButton())
+        if (LeavingScene() || HandleOnScBackButton())
         {
             return;
         }

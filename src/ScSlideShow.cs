@@ -119,6 +119,7 @@ public class ScSlideShow : ScBase
    
 	void Update()
 	{
+		if(LeavingScene()) return;
 		if(!m_IsFading)
 		{
 			// The previous-button hit area is doubled through ZoomRect so it is easier to tap, and

@@ -28,16 +28,12 @@ public class PlayerTests
 		PrefMgr.SavePrefs();
 	}
 
-	/// <summary> Progress on "Play": levels 00 01 10 11 of chapter 0 won with 2 stars each. </summary>
+	/// <summary> Progress on "Play": the example, levels 00 01 10 11 of chapter 0 won with 2 stars each. </summary>
 	static PlPlayerStatus Progress()
 	{
 		PlPlayerStatus p = new PlPlayerStatus();
 		p.SetCurrentLevelDesign("Play");
-		MethodInfo setWon = typeof(PlPlayerStatus.Status).GetMethod("SetWon", BindingFlags.NonPublic | BindingFlags.Instance);
-		foreach (string id in new string[] { "00", "01", "10", "11" })
-		{
-			setWon.Invoke(p.GetOrCreateLevelStatus(0, id), new object[] { 2 });
-		}
+		p.FakeExample();
 		return p;
 	}
 

@@ -211,5 +211,8 @@ public class RuleTests
 		Tap(In(Term(true, 0), 0));
 		Assert.Equal("x + 0 = 1/1", Line());
 		Assert.Equal(0, Engine.Drawings.FindAll(D => D.Texture == "Images/Fx/Hand" || D.Texture == "Images/Fx/SnapTarget").Count);
+		// Out of the guided mode, the deck card is taken again.
+		Drag(Home.center, new Vector2(256, 430));
+		Assert.Equal("x/1 + 0/Gauffre = 1/Gauffre/1", Line());
 	}
 }

@@ -73,4 +73,20 @@ public class TitleScreenTests
 			Assert.Contains(TextMgr.Get(key), Labels());
 		}
 	}
+
+	[Fact]
+	public void BackgroundPlanesAreScaledToTheScreen()
+	{
+		Engine.SetScreen(2048, 1536);
+		try
+		{
+			StartIntro();
+			Assert.Equal(2f, GameObject.Find("PlaneTourbillon").transform.localScale.y);
+			Assert.Equal(2f, GameObject.Find("PlaneCacheY").transform.localScale.y);
+		}
+		finally
+		{
+			Engine.SetScreen(1024, 768);
+		}
+	}
 }
